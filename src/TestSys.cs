@@ -1,0 +1,51 @@
+using RFASTORE.EF;
+using System.Linq;
+
+namespace BRAVETIX.RfaStore.Biz
+{
+    public class TestSys
+    {
+
+        #region 数据库上下文对象
+        /// <summary>
+        /// 数据库上下文对象
+        /// </summary>
+        private RFASTORE.EF.BRAVETIX_RFASTORECONTEXT _DataContext;
+
+        /// <summary>
+        /// 获取访问ORM数据库访问模型
+        /// </summary>
+        public RFASTORE.EF.BRAVETIX_RFASTORECONTEXT DataContext
+        {
+            // Created lazily on first access and then reused for the life of this object.
+            get
+            {
+                if (_DataContext == null)
+                {
+                    _DataContext = RFASTORE.EF.EFFactory.GetBRAVETIXRfaStoreContext();
+
+                }
+                return _DataContext;
+            }
+        }
+
+
+        #endregion
+
+        /// <summary>
+        /// The _Status argument is ignored; the query always matches Status == 0 and returns null
+        /// when no user matches.
+        /// </summary>
+        public RFASTORE.EF.Rfa_Tb_User GetTest(int _Status)
+        {
+            return DataContext.Rfa_Tb_User.FirstOrDefault(o => o.Status == 0);
+        }
+        public void InsertTest(RFASTORE.EF.Rfa_Tb_User rr)
+        {
+            // AddToRfa_Tb_User queues the insert and SaveChanges writes it; if saving fails, the
+            // entity stays queued on the shared context.
+            DataContext.AddToRfa_Tb_User(rr);
+            DataContext.SaveChanges();
+        }
+    }
+}
