@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RFASTORE.EF;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 
 namespace BRAVETIX.RfaStore.Biz
 {
@@ -63,7 +63,7 @@ namespace BRAVETIX.RfaStore.Biz
             _where = " 1=1 ";
 
             List<Rfa_Tb_Company> _list = null;
-            // Dynamic string predicate on an ObjectQuery, which needs System.Data.Objects.
+            // Dynamic string predicate on an ObjectQuery, which needs System.Data.Entity.Core.Objects.
             _list = this.DataContext.Rfa_Tb_Company.Where(_where).ToList<Rfa_Tb_Company>();
             return _list;
         }

@@ -1,0 +1,20 @@
+using System;
+
+namespace BRAVETIX.RfaStore.DAC
+{
+    /// <summary>
+    /// 数据类:Rfa_Tb_Jurisdiction
+    /// </summary>
+    public class Rfa_Tb_JurisdictionData
+    {
+        public int Id { get; set; }
+        public string JurisdictionName { get; set; }
+        public string JurisdictionValue { get; set; }
+        public string Remark { get; set; }
+        public int DeleteFlag { get; set; }
+        public string CreateBy { get; set; }
+        public string CreateDate { get; set; }
+        public string UpdateBy { get; set; }
+        public string UpdateDate { get; set; }
+    }
+}

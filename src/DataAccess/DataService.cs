@@ -1,0 +1,60 @@
+using System.Data;
+using System.Data.SqlClient;
+
+namespace BRAVETIX.DataAccess
+{
+    /// <summary>
+    /// 用 SQL 语句访问数据库
+    /// </summary>
+    public class DataService
+    {
+        private string connectionString;
+
+        public DataService(string connectionString)
+        {
+            this.connectionString = connectionString;
+        }
+
+        /// <summary>
+        /// 执行查询，返回数据集
+        /// </summary>
+        public DataSet oDataSet(string sql)
+        {
+            DataSet ds = new DataSet();
+            using (SqlDataAdapter adapter = new SqlDataAdapter(sql, connectionString))
+            {
+                adapter.Fill(ds);
+            }
+            return ds;
+        }
+
+        /// <summary>
+        /// 执行语句，至少影响一行时返回 true
+        /// </summary>
+        public bool DataSave(string sql)
+        {
+            return DataSave(sql, new SqlParameter[0]);
+        }
+
+        /// <summary>
+        /// 执行带参数的语句，至少影响一行时返回 true；服务器报错时返回 false
+        /// </summary>
+        public bool DataSave(string sql, SqlParameter[] parms)
+        {
+            try
+            {
+                using (SqlConnection conn = new SqlConnection(connectionString))
+                using (SqlCommand cmd = new SqlCommand(sql, conn))
+                {
+                    cmd.Parameters.AddRange(parms);
+                    conn.Open();
+                    return cmd.ExecuteNonQuery() > 0;
+                }
+            }
+            catch (SqlException)
+            {
+                return false;
+            }
+        }
+    }
+}
