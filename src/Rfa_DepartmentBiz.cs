@@ -115,12 +115,12 @@ namespace BRAVETIX.RfaStore.Biz
             {
                 if (entity != null)
                 {
-                    // Only DepartmentName and Remark come from the argument. UpdateBy and
-                    // UpdateDate are set here, and every other field keeps its stored value.
+                    // DepartmentName, Remark and UpdateBy come from the argument. UpdateDate is
+                    // set here, and every other field keeps its stored value.
                     var model = DataContext.Rfa_Tb_Department.FirstOrDefault(o => o.Id == entity.Id);
                     model.DepartmentName = entity.DepartmentName;
                     model.Remark = entity.Remark;
-                    model.UpdateBy = "admin";
+                    model.UpdateBy = entity.UpdateBy;
                     model.UpdateDate = DateTime.Now;
                     DataContext.SaveChanges();
                 }

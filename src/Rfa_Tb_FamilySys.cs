@@ -217,16 +217,13 @@ public class Rfa_Tb_FamilySys
 		return result;
 	}
 
-	/// <summary>
-	/// The ID column is a uniqueidentifier, but this compares it with an int written as text.
-	/// </summary>
-	public bool DeleteData(int iD)
+	public bool DeleteData(Guid iD)
 	{
 		bool result= false;
 		string strQuery = "";
 		DataService ds = new DataService(AppConfiguration.ConnectionString);
-		strQuery = "DELETE FROM [Rfa_Tb_Family] WHERE ID=" +iD.ToString();
-		result=ds.DataSave(strQuery);
+		strQuery = "DELETE FROM [Rfa_Tb_Family] WHERE ID=@ID";
+		result=ds.DataSave(strQuery,new SqlParameter[] { new SqlParameter("@ID", SqlDbType.UniqueIdentifier) { Value = iD } });
 		return result;
 	}
 

@@ -175,16 +175,13 @@ namespace BRAVETIX.RfaStore.Biz
 		  return success;
 		}
 
-		/// <summary>
-		/// The parameter is an int, but ID in this table is a Guid.
-		/// </summary>
-		public bool DeleteData(int iD)
+		public bool DeleteData(Guid iD)
 		{
 		  bool success=false;
 		  string sql="";
 		  DataService ds=new DataService(AppConfiguration.ConnectionString);
-		  sql = "DELETE FROM [Rfa_Tb_FamilyTypes] WHERE ID="+iD;
-		  success=ds.DataSave(sql);
+		  sql = "DELETE FROM [Rfa_Tb_FamilyTypes] WHERE ID=@ID";
+		  success=ds.DataSave(sql,new SqlParameter[]{new SqlParameter("@ID",SqlDbType.UniqueIdentifier){Value=iD}});
 		  return success;
 		}
 

@@ -247,15 +247,14 @@ namespace BRAVETIX.RfaStore.Biz
         /// <summary>
         /// 执行删除一条记录
         /// </summary>	
-        public bool DeleteData(int iD)
+        public bool DeleteData(Guid iD)
         {
             bool result = false;
             string strSql = "";
             DataService dataService = new DataService(AppConfiguration.ConnectionString);
 
-            // The id is an int and is joined as digits, so no quoting is involved.
-            strSql = "DELETE FROM [Rfa_Tb_ParameterDef] WHERE ID=" + iD;
-            result = dataService.DataSave(strSql);
+            strSql = "DELETE FROM [Rfa_Tb_ParameterDef] WHERE ID=@ID";
+            result = dataService.DataSave(strSql, new SqlParameter[] { new SqlParameter("@ID", SqlDbType.UniqueIdentifier) { Value = iD } });
             return result;
         }
 

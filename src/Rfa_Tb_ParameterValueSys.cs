@@ -220,13 +220,13 @@ namespace BRAVETIX.RfaStore.Biz
 		/// 删除一条记录
 		/// </summary>
 		/// <returns>is true or false</returns>
-		public bool DeleteData(int iD)
+		public bool DeleteData(Guid iD)
 		{
 			bool flag=false;
 			string SQLString="";
 			DataService dataservice=new DataService(AppConfiguration.ConnectionString);
-			SQLString="DELETE FROM [Rfa_Tb_ParameterValue] WHERE ID="+iD;
-			flag=dataservice.DataSave(SQLString);
+			SQLString="DELETE FROM [Rfa_Tb_ParameterValue] WHERE ID=@ID";
+			flag=dataservice.DataSave(SQLString,new SqlParameter[]{new SqlParameter("@ID",SqlDbType.UniqueIdentifier){Value=iD}});
 			return flag;
 		}
 		/// <summary>

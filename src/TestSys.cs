@@ -33,12 +33,11 @@ namespace BRAVETIX.RfaStore.Biz
         #endregion
 
         /// <summary>
-        /// The _Status argument is ignored; the query always matches Status == 0 and returns null
-        /// when no user matches.
+        /// Returns the first user whose Status matches _Status, or null when no user matches.
         /// </summary>
         public RFASTORE.EF.Rfa_Tb_User GetTest(int _Status)
         {
-            return DataContext.Rfa_Tb_User.FirstOrDefault(o => o.Status == 0);
+            return DataContext.Rfa_Tb_User.FirstOrDefault(o => o.Status == _Status);
         }
         public void InsertTest(RFASTORE.EF.Rfa_Tb_User rr)
         {
