@@ -36,6 +36,7 @@ namespace SqlServerStandIn
             Directory.CreateDirectory(this.dataDir);
             using (SqliteConnection master = Open("master"))
             {
+                Run(master, "PRAGMA journal_mode=WAL");
                 Run(master, "CREATE TABLE IF NOT EXISTS sysdatabases (name nvarchar(128) COLLATE NOCASE PRIMARY KEY)");
                 Run(master, "INSERT OR IGNORE INTO sysdatabases (name) VALUES ('master')");
             }
@@ -83,6 +84,7 @@ namespace SqlServerStandIn
                 cmd.Parameters.AddWithValue("@name", name);
                 cmd.ExecuteNonQuery();
             }
+            using (SqliteConnection db = Open(name)) Run(db, "PRAGMA journal_mode=WAL");
         }
 
         /// <summary>Runs a T-SQL script, its batches separated by GO lines.</summary>
@@ -115,7 +117,6 @@ namespace SqlServerStandIn
         {
             SqliteConnection connection = new SqliteConnection("Data Source=" + DbPath(name));
             connection.Open();
-            Run(connection, "PRAGMA journal_mode=WAL");
             Run(connection, "PRAGMA busy_timeout=10000");
             return connection;
         }
