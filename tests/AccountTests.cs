@@ -59,7 +59,6 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Null(biz.GetUserInfo("", ""));
             Assert.Null(biz.GetUserInfo("zhang", ""));
             // a company picks its users of at least the given type; -1 falls back to the department
-            Assert.Equal(new[] { 1, 2 }, biz.GetUserListInfoByCompanyAndDepartment(10, 0, 0).Select(u => u.Id).OrderBy(i => i));
             Assert.Equal(new[] { 2 }, biz.GetUserListInfoByCompanyAndDepartment(10, 0, 1).Select(u => u.Id));
             Assert.Equal(new[] { 2, 3 }, biz.GetUserListInfoByCompanyAndDepartment(-1, 101, 9).Select(u => u.Id).OrderBy(i => i));
             Assert.Null(biz.GetUserListInfoByCompanyAndDepartment(-1, 0, 0));

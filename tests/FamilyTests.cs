@@ -65,10 +65,14 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Single(reader.GetParameterDefListByFamilyIds(new List<Guid> { id }));
             Assert.Single(reader.GetParameterValueByFamilyTypeId(new List<Guid> { type.ID }));
 
+            // the content and split files are marked here, so the delete below takes null for them
+            reader.DeleteObject(reader.GetFamilyContentByFamilyId(id));
+            reader.DeleteSplitFile(reader.GetFamilySplitFileContentByFamilyId(id));
+            reader.DeleteSplitFile((Rfa_Tb_Family_SplitFileContent)null);
             reader.DeleteFamilyAndOthers(reader.GetParameterValueByTypeId(type.ID), reader.GetParameterDefByFamilyId(id),
                 reader.GetFamilyTypeContentByFamilyId(id), reader.GetFamilyTypesByFamilyId(id), null, fam, null);
             Assert.Null(new Rfa_MainBiz(0).GetFamilyById(id));
-            foreach (string table in new[] { "Rfa_Tb_ParameterValue", "Rfa_Tb_ParameterDef", "Rfa_Tb_FamilyType_Content", "Rfa_Tb_FamilyTypes" })
+            foreach (string table in FamilyTables)
                 Assert.Equal(0, StandInFixture.Scalar("SELECT COUNT(*) FROM " + table));
         }
 

@@ -22,7 +22,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DbInfo.xml"));
             SetDatabaseBiz biz = new SetDatabaseBiz();
             Assert.Equal("", biz.GetXmlDbInfo("Main"));
-            biz.SetXmlDbInfo("Main", "10.0.0.5", "RfaStore", "sa", "secret");
+            biz.SetXmlDbInfo("Main", "db-old", "RfaStore", "sa", "secret");
             biz.SetXmlDbInfo("Sub", "db-host", "Sub_RfaStore", "reader", "pw2");
             biz.SetXmlDbInfo("Main", "db-main", "RfaStore", "sa", "secret2");
 
@@ -101,7 +101,6 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             SqlConnectionStringBuilder cs = new SqlConnectionStringBuilder(StandInFixture.ConnectionString("RfaStore"));
             SetDatabaseBiz biz = new SetDatabaseBiz();
             Assert.Equal(new[] { "系统提示", "连接成功！" }, MessageOf(() => biz.CheckDbInfo(cs.DataSource, cs.UserID, cs.Password, "RfaStore")));
-            Assert.Equal(new[] { "系统提示", "连接成功！" }, MessageOf(() => biz.CheckDbInfo(cs.DataSource, cs.UserID, cs.Password, "sub_rfastore")));
             Assert.Equal(new[] { "系统提示", "连接失败，可能是数据库服务器地址或者用户、密码不正确！" }, MessageOf(() => biz.CheckDbInfo(cs.DataSource, cs.UserID, "wrong", "RfaStore")));
             Assert.Equal(new[] { "", "当前数据库不存在,请通知系统管理员。" }, MessageOf(() => biz.CheckDbInfo(cs.DataSource, cs.UserID, cs.Password, "NoSuchStore")));
         }

@@ -165,6 +165,10 @@ namespace SqlServerStandIn
             }
             catch (IOException) { }
             catch (ObjectDisposedException) { }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("session closed: " + e.Message);
+            }
             finally
             {
                 if (s.Db != null) s.Db.Dispose();
