@@ -40,12 +40,8 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         public static void Clear(params string[] tables)
         {
             foreach (string db in new[] { "RfaStore", "Sub_RfaStore" })
-                using (SqlConnection conn = new SqlConnection(ConnectionString(db)))
-                {
-                    conn.Open();
-                    foreach (string table in tables)
-                        new SqlCommand("DELETE FROM [" + table + "]", conn).ExecuteNonQuery();
-                }
+                foreach (string table in tables)
+                    Exec("DELETE FROM [" + table + "]", db);
         }
 
         public static void Exec(string sql, string db = "RfaStore")

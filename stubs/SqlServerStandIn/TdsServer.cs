@@ -19,7 +19,7 @@ namespace SqlServerStandIn
 {
     public class TdsServer : IDisposable
     {
-        private const string DateFormat = "yyyy-MM-dd HH:mm:ss.fffffff";
+        internal const string DateFormat = "yyyy-MM-dd HH:mm:ss.fffffff";
         private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         private readonly int port;
         private readonly string dataDir, user, password;

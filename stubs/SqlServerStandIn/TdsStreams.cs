@@ -115,7 +115,7 @@ namespace SqlServerStandIn
                     Bytes(BitConverter.GetBytes(d2.Date.Ticks / TimeSpan.TicksPerDay), 3);
                     break;
                 case ColumnType.NVarChar:
-                    Plp(isNull ? null : Encoding.Unicode.GetBytes(value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fffffff", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture)));
+                    Plp(isNull ? null : Encoding.Unicode.GetBytes(value is DateTime ? ((DateTime)value).ToString(TdsServer.DateFormat, CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture)));
                     break;
                 case ColumnType.VarBinary:
                     Plp(isNull ? null : value as byte[] ?? Encoding.UTF8.GetBytes(Convert.ToString(value, CultureInfo.InvariantCulture)));
