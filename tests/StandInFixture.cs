@@ -46,11 +46,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
 
         public static void Exec(string sql, string db = "RfaStore")
         {
-            using (SqlConnection conn = new SqlConnection(ConnectionString(db)))
-            {
-                conn.Open();
-                new SqlCommand(sql, conn).ExecuteNonQuery();
-            }
+            Scalar(sql, db);
         }
 
         public static object Scalar(string sql, string db = "RfaStore")

@@ -20,6 +20,7 @@ namespace SqlServerStandIn
     public class TdsServer : IDisposable
     {
         internal const string DateFormat = "yyyy-MM-dd HH:mm:ss.fffffff";
+        internal static readonly DateTime Epoch1900 = new DateTime(1900, 1, 1);
         private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         private readonly int port;
         private readonly string dataDir, user, password;

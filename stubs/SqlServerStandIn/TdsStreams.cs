@@ -8,7 +8,6 @@ namespace SqlServerStandIn
 {
     internal class TdsWriter
     {
-        private static readonly DateTime Epoch1900 = new DateTime(1900, 1, 1);
         private readonly MemoryStream stream = new MemoryStream();
 
         public byte[] ToArray() { return stream.ToArray(); }
@@ -104,7 +103,7 @@ namespace SqlServerStandIn
                     if (isNull) { Byte(0); break; }
                     DateTime d = TdsServer.ToDateTime(value);
                     Byte(8);
-                    Int32((d.Date - Epoch1900).Days);
+                    Int32((d.Date - TdsServer.Epoch1900).Days);
                     Int32((int)Math.Round(d.TimeOfDay.Ticks * 300.0 / TimeSpan.TicksPerSecond));
                     break;
                 case ColumnType.DateTime2:
@@ -165,7 +164,7 @@ namespace SqlServerStandIn
                     if (type == 0x6D) return length == 8 ? BitConverter.ToDouble(b, 0) : BitConverter.ToSingle(b, 0);
                     if (type == 0x6F)
                     {
-                        DateTime day = new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b, 0));
+                        DateTime day = TdsServer.Epoch1900.AddDays(BitConverter.ToInt32(b, 0));
                         return TdsServer.ToSqlite(day.AddTicks((long)Math.Round(BitConverter.ToUInt32(b, 4) * (double)TimeSpan.TicksPerSecond / 300)));
                     }
                     long n = 0;
