@@ -91,9 +91,15 @@ namespace BRAVETIX.RfaStore.Biz
             string strSql = "";
 
             strSql = "SELECT Rfa_Tb_Company.Id,Rfa_Tb_Company.CompanyName,Rfa_Tb_Company.CompanyDb,Rfa_Tb_Company.DbAccount,Rfa_Tb_Company.DbPwd,Rfa_Tb_Company.ISLimited,Rfa_Tb_Company.MaxNumber,Rfa_Tb_Company.Status,Rfa_Tb_Company.DeleteFlag,Rfa_Tb_Company.Remark,Rfa_Tb_Company.CreateBy,Rfa_Tb_Company.CreateDate,Rfa_Tb_Company.UpdateBy,Rfa_Tb_Company.UpdateDate FROM [Rfa_Tb_Company]";
+            SqlParameter[] keys = new SqlParameter[0];
+            if (rfa_Tb_CompanyData != null)
+            {
+                strSql += " WHERE Id=@Id";
+                keys = new SqlParameter[] { new SqlParameter("@Id", rfa_Tb_CompanyData.Id) };
+            }
 
             DataService ds = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet odrm = ds.oDataSet(strSql))
+            using (DataSet odrm = ds.oDataSet(strSql, keys))
             {
                 // An existing instance is reused and overwritten field by field, so any object the
                 // caller set here gets changed in place.
@@ -102,8 +108,8 @@ namespace BRAVETIX.RfaStore.Biz
                     rfa_Tb_CompanyData = new Rfa_Tb_CompanyData();
                 }
 
-                // Only the first row is mapped; with no WHERE or ORDER BY, which row comes first
-                // is up to the database.
+                // An object set beforehand selects the row of its Id. Without one, the first row
+                // is mapped; with no WHERE or ORDER BY, which row comes first is up to the database.
                 if (odrm.Tables[0].Rows.Count > 0)
                 {
                     // int.Parse throws on a DBNull column, because its ToString() gives an empty
@@ -168,8 +174,8 @@ namespace BRAVETIX.RfaStore.Biz
             new SqlParameter("@UpdateBy",SqlDbType.NVarChar,50),
             new SqlParameter("@UpdateDate",SqlDbType.DateTime)
             };
-            // A null string property gives a parameter with a null Value, which SqlClient sends as
-            // if no value were supplied rather than as DBNull.
+            // A null string property gives a parameter with a null Value, which DataSave sends as
+            // DBNull.
             sValues[0].Value = rfa_Tb_CompanyData.Id;
             sValues[1].Value = rfa_Tb_CompanyData.CompanyName;
             sValues[2].Value = rfa_Tb_CompanyData.CompanyDb;
@@ -282,7 +288,11 @@ namespace BRAVETIX.RfaStore.Biz
                     ids.Add(value.ToString());
                 }
             }
-            // If no part parses, this becomes "IN ()", which SQL Server rejects as a syntax error.
+            // If no part parses, false is returned and no statement is sent.
+            if (ids.Count == 0)
+            {
+                return isok;
+            }
             strSql = @"DELETE FROM [Rfa_Tb_Company] WHERE Id in (" + string.Join(",", ids) + ")";
 
             isok = ds.DataSave(strSql);

@@ -90,9 +90,16 @@ namespace BRAVETIX.RfaStore.Biz
             string sql = "";
 
             sql = "SELECT Rfa_Tb_Department.Id,Rfa_Tb_Department.DepartmentName,Rfa_Tb_Department.DepartmentValue,Rfa_Tb_Department.Remark,Rfa_Tb_Department.DeleteFlag,Rfa_Tb_Department.CompanyId,Rfa_Tb_Department.CreateBy,Rfa_Tb_Department.CreateDate,Rfa_Tb_Department.UpdateBy,Rfa_Tb_Department.UpdateDate FROM [Rfa_Tb_Department]";
+            SqlParameter[] keys = new SqlParameter[0];
+            if (rfa_Tb_DepartmentData != null)
+            {
+                // 已设置记录时按其主键取这一条
+                sql += " WHERE Id=@Id";
+                keys = new SqlParameter[] { new SqlParameter("@Id", rfa_Tb_DepartmentData.Id) };
+            }
 
             DataService ds = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet reader = ds.oDataSet(sql))
+            using (DataSet reader = ds.oDataSet(sql, keys))
             {
                 if (rfa_Tb_DepartmentData == null)
                 {
@@ -225,6 +232,7 @@ namespace BRAVETIX.RfaStore.Biz
             string safeIds = string.Join(",", (mulId ?? "").Split(',')
                 .Select(s => { int n; return int.TryParse(s.Trim(), out n) ? n.ToString() : null; })
                 .Where(s => s != null).ToArray());
+            if (safeIds == "") return bo;
             sql = "DELETE FROM [Rfa_Tb_Department] WHERE Id in (" + safeIds + ")";
             bo = ds.DataSave(sql);
             return bo;

@@ -62,23 +62,33 @@ public class Rfa_Tb_FamilySys
 	}
 
 	/// <summary>
-	/// Maps the first row returned, and no particular row is selected. ID, FamilyFile, Pic3d, Pic2d
-	/// and Pic2dv are selected but never copied, so those members keep whatever the held object
-	/// already had. Returns null when the table is empty.
+	/// Maps the row of the held object's ID, or, when none is held, the first row returned.
+	/// Returns null when no row is found.
 	/// </summary>
 	public BRAVETIX.RfaStore.DAC.Rfa_Tb_FamilyData GetRfa_Tb_FamilyData()
 	{
 		string strQuery = "";
 		strQuery = "SELECT " + "Rfa_Tb_Family.ID," + "Rfa_Tb_Family.FamilyName," + "Rfa_Tb_Family.FileName," + "Rfa_Tb_Family.FamilyFile," + "Rfa_Tb_Family.UniqueId," + "Rfa_Tb_Family.Pic3d," + "Rfa_Tb_Family.Pic2d," + "Rfa_Tb_Family.Pic2dv," + "Rfa_Tb_Family.CanAddFamType," + "Rfa_Tb_Family.CustomName," + "Rfa_Tb_Family.Manufacturer," + "Rfa_Tb_Family.Voltage," + "Rfa_Tb_Family.CategoryName," + "Rfa_Tb_Family.CategoryId," + "Rfa_Tb_Family.DeleteFlag," + "Rfa_Tb_Family.TreeNodeId," + "Rfa_Tb_Family.Remark," + "Rfa_Tb_Family.CreateBy," + "Rfa_Tb_Family.CreateDate," + "Rfa_Tb_Family.UpdateBy," + "Rfa_Tb_Family.UpdateDate " + "FROM [Rfa_Tb_Family]";
+		SqlParameter[] keys = new SqlParameter[0];
+		if (rfa_Tb_FamilyData!=null)
+		{
+			strQuery += " WHERE ID=@ID";
+			keys = new SqlParameter[] { new SqlParameter("@ID", rfa_Tb_FamilyData.ID) };
+		}
 		DataService ds = new DataService(AppConfiguration.ConnectionString);
-		using (DataSet dataSetResult = ds.oDataSet(strQuery))
+		using (DataSet dataSetResult = ds.oDataSet(strQuery, keys))
 		{
 			if (rfa_Tb_FamilyData==null) rfa_Tb_FamilyData=new BRAVETIX.RfaStore.DAC.Rfa_Tb_FamilyData();
 			if (dataSetResult.Tables[0].Rows.Count>0)
 			{
+				rfa_Tb_FamilyData.ID=Guid.Parse(dataSetResult.Tables[0].Rows[0]["ID"].ToString());
 				rfa_Tb_FamilyData.FamilyName=(dataSetResult.Tables[0].Rows[0]["FamilyName"].ToString());
 				rfa_Tb_FamilyData.FileName=(dataSetResult.Tables[0].Rows[0]["FileName"].ToString());
+				rfa_Tb_FamilyData.FamilyFile=(dataSetResult.Tables[0].Rows[0]["FamilyFile"] as byte[]);
 				rfa_Tb_FamilyData.UniqueId=(dataSetResult.Tables[0].Rows[0]["UniqueId"].ToString());
+				rfa_Tb_FamilyData.Pic3d=(dataSetResult.Tables[0].Rows[0]["Pic3d"] as byte[]);
+				rfa_Tb_FamilyData.Pic2d=(dataSetResult.Tables[0].Rows[0]["Pic2d"] as byte[]);
+				rfa_Tb_FamilyData.Pic2dv=(dataSetResult.Tables[0].Rows[0]["Pic2dv"] as byte[]);
 				// Throws a FormatException when CanAddFamType, CategoryId, DeleteFlag or
 				// TreeNodeId is DBNull.
 				rfa_Tb_FamilyData.CanAddFamType= int.Parse(dataSetResult.Tables[0].Rows[0]["CanAddFamType"].ToString());

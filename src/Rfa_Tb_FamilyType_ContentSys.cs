@@ -69,15 +69,21 @@ namespace BRAVETIX.RfaStore.Biz
 		}
 
 		/// <summary>
-		/// The query has no WHERE clause, so only the first row the server returns is copied. The
-		/// image columns and the FamilyId values are not copied onto the record.
+		/// Copies the row of the held record's Id, or, when none is held, the first row the server
+		/// returns.
 		/// </summary>
 		public BRAVETIX.RfaStore.DAC.Rfa_Tb_FamilyType_ContentData GetRfa_Tb_FamilyType_ContentData()
 		{
 		 	string sql="";
 			sql = "SELECT Rfa_Tb_FamilyType_Content.Id,Rfa_Tb_FamilyType_Content.FamilyId,Rfa_Tb_FamilyType_Content.FamilyTypeId,Rfa_Tb_FamilyType_Content.Pic2d,Rfa_Tb_FamilyType_Content.Pic3d,Rfa_Tb_FamilyType_Content.Pic2dv,Rfa_Tb_FamilyType_Content.Remark,Rfa_Tb_FamilyType_Content.CreateBy,Rfa_Tb_FamilyType_Content.CreateDate,Rfa_Tb_FamilyType_Content.UpdateBy,Rfa_Tb_FamilyType_Content.UpdateDate FROM [Rfa_Tb_FamilyType_Content]";
+			SqlParameter[] keys=new SqlParameter[0];
+			if(rfa_Tb_FamilyType_ContentData!=null)
+			{
+				sql+=" WHERE Id=@Id";
+				keys=new SqlParameter[]{new SqlParameter("@Id",rfa_Tb_FamilyType_ContentData.Id)};
+			}
 			DataService ds=new DataService(AppConfiguration.ConnectionString);
-			using(DataSet dataSet=ds.oDataSet(sql))
+			using(DataSet dataSet=ds.oDataSet(sql,keys))
 			{
 				// The record held in the property is reused and overwritten when one is present. A
 				// new one is created only when it is null.
@@ -89,6 +95,11 @@ namespace BRAVETIX.RfaStore.Biz
 				{
 					// int.Parse on the text of the cell throws if Id is DBNull or not an integer.
 					rfa_Tb_FamilyType_ContentData.Id= int.Parse(dataSet.Tables[0].Rows[0]["Id"].ToString());
+					rfa_Tb_FamilyType_ContentData.FamilyId= Guid.Parse(dataSet.Tables[0].Rows[0]["FamilyId"].ToString());
+					rfa_Tb_FamilyType_ContentData.FamilyTypeId= Guid.Parse(dataSet.Tables[0].Rows[0]["FamilyTypeId"].ToString());
+					rfa_Tb_FamilyType_ContentData.Pic2d= dataSet.Tables[0].Rows[0]["Pic2d"] as byte[];
+					rfa_Tb_FamilyType_ContentData.Pic3d= dataSet.Tables[0].Rows[0]["Pic3d"] as byte[];
+					rfa_Tb_FamilyType_ContentData.Pic2dv= dataSet.Tables[0].Rows[0]["Pic2dv"] as byte[];
 					rfa_Tb_FamilyType_ContentData.Remark= dataSet.Tables[0].Rows[0]["Remark"].ToString();
 					rfa_Tb_FamilyType_ContentData.CreateBy= dataSet.Tables[0].Rows[0]["CreateBy"].ToString();
 					// Dates are stored as the text DataRow gives for the value, so their format

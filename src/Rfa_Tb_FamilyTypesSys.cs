@@ -69,24 +69,34 @@ namespace BRAVETIX.RfaStore.Biz
 		}
 
 		/// <summary>
-		/// Only the first row of the whole table is copied. ID, FamilyId and the three pictures are
-		/// not copied onto the record.
+		/// Copies the row of the held record's ID, or, when none is held, the first row of the
+		/// whole table.
 		/// </summary>
 		public BRAVETIX.RfaStore.DAC.Rfa_Tb_FamilyTypesData GetRfa_Tb_FamilyTypesData()
 		{
 		 	string sql="";
 			sql = "SELECT Rfa_Tb_FamilyTypes.ID,Rfa_Tb_FamilyTypes.Name,Rfa_Tb_FamilyTypes.Material,Rfa_Tb_FamilyTypes.Discretion,Rfa_Tb_FamilyTypes.Attributes,Rfa_Tb_FamilyTypes.TypeCode,Rfa_Tb_FamilyTypes.Picture3d,Rfa_Tb_FamilyTypes.Picture2d,Rfa_Tb_FamilyTypes.Picture2dv,Rfa_Tb_FamilyTypes.FamilyId,Rfa_Tb_FamilyTypes.Remark,Rfa_Tb_FamilyTypes.DeleteFlag,Rfa_Tb_FamilyTypes.CreateBy,Rfa_Tb_FamilyTypes.CreateDate,Rfa_Tb_FamilyTypes.UpdateBy,Rfa_Tb_FamilyTypes.UpdateDate FROM [Rfa_Tb_FamilyTypes]";
-			DataService ds=new DataService(AppConfiguration.ConnectionString);
-			using(DataSet dataSet=ds.oDataSet(sql))
+			SqlParameter[] keys=new SqlParameter[0];
+			if(rfa_Tb_FamilyTypesData!=null)
 			{
-				// An existing record is reused and partly overwritten, so fields that are not
-				// copied keep their earlier values.
+				sql+=" WHERE ID=@ID";
+				keys=new SqlParameter[]{new SqlParameter("@ID",rfa_Tb_FamilyTypesData.ID)};
+			}
+			DataService ds=new DataService(AppConfiguration.ConnectionString);
+			using(DataSet dataSet=ds.oDataSet(sql,keys))
+			{
+				// An existing record is reused and overwritten.
 				if(rfa_Tb_FamilyTypesData==null)
 				{
 					rfa_Tb_FamilyTypesData=new BRAVETIX.RfaStore.DAC.Rfa_Tb_FamilyTypesData();
 				}
 				if(dataSet.Tables[0].Rows.Count>0)
 				{
+					rfa_Tb_FamilyTypesData.ID= Guid.Parse(dataSet.Tables[0].Rows[0]["ID"].ToString());
+					rfa_Tb_FamilyTypesData.Picture3d= dataSet.Tables[0].Rows[0]["Picture3d"] as byte[];
+					rfa_Tb_FamilyTypesData.Picture2d= dataSet.Tables[0].Rows[0]["Picture2d"] as byte[];
+					rfa_Tb_FamilyTypesData.Picture2dv= dataSet.Tables[0].Rows[0]["Picture2dv"] as byte[];
+					rfa_Tb_FamilyTypesData.FamilyId= Guid.Parse(dataSet.Tables[0].Rows[0]["FamilyId"].ToString());
 					rfa_Tb_FamilyTypesData.Name= dataSet.Tables[0].Rows[0]["Name"].ToString();
 					rfa_Tb_FamilyTypesData.Material= dataSet.Tables[0].Rows[0]["Material"].ToString();
 					rfa_Tb_FamilyTypesData.Discretion= dataSet.Tables[0].Rows[0]["Discretion"].ToString();

@@ -81,21 +81,31 @@ namespace BRAVETIX.RfaStore.Biz
         {
             string strSQL = "";
             strSQL = "SELECT Rfa_Tb_Family_Content.Id,Rfa_Tb_Family_Content.FamilyId,Rfa_Tb_Family_Content.FileContent,Rfa_Tb_Family_Content.Pic2d,Rfa_Tb_Family_Content.Pic3d,Rfa_Tb_Family_Content.Pic2dv FROM [Rfa_Tb_Family_Content]";
+            SqlParameter[] keys = new SqlParameter[0];
+            if (rfa_Tb_Family_ContentData != null)
+            {
+                strSQL += " WHERE Id=@Id";
+                keys = new SqlParameter[] { new SqlParameter("@Id", rfa_Tb_Family_ContentData.Id) };
+            }
 
             var dataService = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet oDataSet = dataService.oDataSet(strSQL))
+            using (DataSet oDataSet = dataService.oDataSet(strSQL, keys))
             {
-                // An existing object is reused, so its file and picture fields keep earlier
-                // values; only Id is refreshed below.
+                // An existing object is reused, and its fields are overwritten in place.
                 if (rfa_Tb_Family_ContentData == null)
                     rfa_Tb_Family_ContentData = new Rfa_Tb_Family_ContentData();
-                // Only the first row of the unfiltered query is used, and only its Id is copied.
-                // The binary columns are read but not copied.
+                // The row of the held object's Id is used, or, when none is held, the first row
+                // of the unfiltered query.
                 if (oDataSet.Tables[0].Rows.Count > 0)
                 {
                     // Parse on the column text throws FormatException if Id is null or not an
                     // integer.
                     rfa_Tb_Family_ContentData.Id = int.Parse(oDataSet.Tables[0].Rows[0]["Id"].ToString());
+                    rfa_Tb_Family_ContentData.FamilyId = Guid.Parse(oDataSet.Tables[0].Rows[0]["FamilyId"].ToString());
+                    rfa_Tb_Family_ContentData.FileContent = oDataSet.Tables[0].Rows[0]["FileContent"] as byte[];
+                    rfa_Tb_Family_ContentData.Pic2d = oDataSet.Tables[0].Rows[0]["Pic2d"] as byte[];
+                    rfa_Tb_Family_ContentData.Pic3d = oDataSet.Tables[0].Rows[0]["Pic3d"] as byte[];
+                    rfa_Tb_Family_ContentData.Pic2dv = oDataSet.Tables[0].Rows[0]["Pic2dv"] as byte[];
 
                 }
                 else
@@ -216,8 +226,10 @@ namespace BRAVETIX.RfaStore.Biz
             string strSql = "";
             DataService dataService = new DataService(AppConfiguration.ConnectionString);
 
-            // Empty entries are dropped: "1,,2" gives two ids, and null or "" gives none.
+            // Empty entries are dropped: "1,,2" gives two ids, and null or "" gives none, which
+            // returns false without a statement.
             string[] ids = (mulId ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (ids.Length == 0) return result;
             string[] names = new string[ids.Length];
             SqlParameter[] spParameters = new SqlParameter[ids.Length];
             for (int i = 0; i < ids.Length; i++)

@@ -97,11 +97,18 @@ namespace BRAVETIX.RfaStore.Biz
 				+"Rfa_Tb_Jurisdiction.UpdateBy,"
 				+"Rfa_Tb_Jurisdiction.UpdateDate "
 				+"FROM [Rfa_Tb_Jurisdiction]";
+			SqlParameter[] keys=new SqlParameter[0];
+			if(rfa_Tb_JurisdictionData!=null)
+			{
+				// 已设置实体对象时按其主键取这一条
+				SQLString+=" WHERE Id=@Id";
+				keys=new SqlParameter[]{new SqlParameter("@Id",rfa_Tb_JurisdictionData.Id)};
+			}
 			DataService dataservice=new DataService(AppConfiguration.ConnectionString);
-			using(DataSet ds=dataservice.oDataSet(SQLString))
+			using(DataSet ds=dataservice.oDataSet(SQLString,keys))
 			{
 				// A caller-supplied object is reused, and every column shown is then overwritten
-				// from the first row.
+				// from the row of its Id.
 				if(rfa_Tb_JurisdictionData==null)
 				{
 					rfa_Tb_JurisdictionData=new Rfa_Tb_JurisdictionData();

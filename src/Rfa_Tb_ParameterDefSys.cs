@@ -81,17 +81,25 @@ namespace BRAVETIX.RfaStore.Biz
         {
             string strSQL = "";
             strSQL = "SELECT Rfa_Tb_ParameterDef.ID,Rfa_Tb_ParameterDef.FamilyId,Rfa_Tb_ParameterDef.Name,Rfa_Tb_ParameterDef.StorageType,Rfa_Tb_ParameterDef.Formula,Rfa_Tb_ParameterDef.ParameterType,Rfa_Tb_ParameterDef.Remark,Rfa_Tb_ParameterDef.DeleteFlag,Rfa_Tb_ParameterDef.CreateBy,Rfa_Tb_ParameterDef.CreateDate,Rfa_Tb_ParameterDef.UpdateBy,Rfa_Tb_ParameterDef.UpdateDate FROM [Rfa_Tb_ParameterDef]";
+            SqlParameter[] keys = new SqlParameter[0];
+            if (rfa_Tb_ParameterDefData != null)
+            {
+                strSQL += " WHERE ID=@ID";
+                keys = new SqlParameter[] { new SqlParameter("@ID", rfa_Tb_ParameterDefData.ID) };
+            }
 
             var dataService = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet oDataSet = dataService.oDataSet(strSQL))
+            using (DataSet oDataSet = dataService.oDataSet(strSQL, keys))
             {
                 // An existing object is reused, and its fields are overwritten in place.
                 if (rfa_Tb_ParameterDefData == null)
                     rfa_Tb_ParameterDefData = new Rfa_Tb_ParameterDefData();
-                // The query has no filter, so only the first returned row is copied. ID and
-                // FamilyId are not copied.
+                // The row of the held object's ID is copied, or, when none is held, the first
+                // returned row.
                 if (oDataSet.Tables[0].Rows.Count > 0)
                 {
+                    rfa_Tb_ParameterDefData.ID = Guid.Parse(oDataSet.Tables[0].Rows[0]["ID"].ToString());
+                    rfa_Tb_ParameterDefData.FamilyId = Guid.Parse(oDataSet.Tables[0].Rows[0]["FamilyId"].ToString());
                     rfa_Tb_ParameterDefData.Name = oDataSet.Tables[0].Rows[0]["Name"].ToString();
                     // Parse runs on the column's text. A null column gives an empty string and
                     // makes byte.Parse or int.Parse throw FormatException.
@@ -168,8 +176,8 @@ namespace BRAVETIX.RfaStore.Biz
 				new SqlParameter("@UpdateBy", SqlDbType.NVarChar, 50),
 				new SqlParameter("@UpdateDate", SqlDbType.DateTime)};
 
-            // Values are taken as they stand. A null string reference is not turned into DBNull
-            // here.
+            // Values are taken as they stand. A null string reference is sent as DBNull by
+            // DataSave.
             spParameters[0].Value = rfa_Tb_ParameterDefData.ID;
             spParameters[1].Value = rfa_Tb_ParameterDefData.FamilyId;
             spParameters[2].Value = rfa_Tb_ParameterDefData.Name;
@@ -268,8 +276,10 @@ namespace BRAVETIX.RfaStore.Biz
             string strSql = "";
             DataService dataService = new DataService(AppConfiguration.ConnectionString);
 
-            // Empty entries are dropped: "a,,b" gives two ids, and null or "" gives none.
+            // Empty entries are dropped: "a,,b" gives two ids, and null or "" gives none, which
+            // returns false without a statement.
             string[] ids = (mulId ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (ids.Length == 0) return result;
             string[] names = new string[ids.Length];
             SqlParameter[] spParameters = new SqlParameter[ids.Length];
             for (int i = 0; i < ids.Length; i++)

@@ -100,11 +100,16 @@ namespace BRAVETIX.RfaStore.Biz
 				+"Rfa_Tb_ParameterValue.UpdateBy,"
 				+"Rfa_Tb_ParameterValue.UpdateDate "
 				+"FROM [Rfa_Tb_ParameterValue]";
-			DataService dataservice=new DataService(AppConfiguration.ConnectionString);
-			using(DataSet ds=dataservice.oDataSet(SQLString))
+			SqlParameter[] keys=new SqlParameter[0];
+			if(rfa_Tb_ParameterValueData!=null)
 			{
-				// A caller-supplied object is reused, so fields not copied below (ID, ParamDefId,
-				// FamilyTypeId) keep whatever value they already had.
+				SQLString+=" WHERE ID=@ID";
+				keys=new SqlParameter[]{new SqlParameter("@ID",rfa_Tb_ParameterValueData.ID)};
+			}
+			DataService dataservice=new DataService(AppConfiguration.ConnectionString);
+			using(DataSet ds=dataservice.oDataSet(SQLString,keys))
+			{
+				// A caller-supplied object is reused, and filled from the row of its ID.
 				if(rfa_Tb_ParameterValueData==null)
 				{
 					rfa_Tb_ParameterValueData=new Rfa_Tb_ParameterValueData();
@@ -112,6 +117,9 @@ namespace BRAVETIX.RfaStore.Biz
 				//记录不为空
 				if(ds.Tables[0].Rows.Count>0)
 				{
+					rfa_Tb_ParameterValueData. ID =Guid.Parse(ds.Tables[0].Rows[0]["ID"].ToString());
+					rfa_Tb_ParameterValueData. ParamDefId =Guid.Parse(ds.Tables[0].Rows[0]["ParamDefId"].ToString());
+					rfa_Tb_ParameterValueData. FamilyTypeId =Guid.Parse(ds.Tables[0].Rows[0]["FamilyTypeId"].ToString());
 					// int.Parse on ToString output throws when the column is DBNull, because
 					// DBNull becomes an empty string. The same applies to DeleteFlag. The dates
 					// are kept as text.

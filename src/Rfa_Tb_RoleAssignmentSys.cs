@@ -81,13 +81,19 @@ namespace BRAVETIX.RfaStore.Biz
             string strSql="";
 			
 
-			// There is no WHERE clause, so this reads the whole table and uses only its first row,
-			// in whatever order the server returns it.
+			// With a held record the row of its Id is read; without one, the first row the server
+			// returns.
 			strSql=@"SELECT Rfa_Tb_RoleAssignment.Id,Rfa_Tb_RoleAssignment.UserId,Rfa_Tb_RoleAssignment.RoleId,Rfa_Tb_RoleAssignment.Remark,Rfa_Tb_RoleAssignment.DeleteFlag,Rfa_Tb_RoleAssignment.CreateBy,Rfa_Tb_RoleAssignment.CreateDate,Rfa_Tb_RoleAssignment.UpdateBy,Rfa_Tb_RoleAssignment.UpdateDate FROM [Rfa_Tb_RoleAssignment]";
+            SqlParameter[] keys = new SqlParameter[0];
+            if (rfa_Tb_RoleAssignmentData != null)
+            {
+                strSql += " WHERE Id=@Id";
+                keys = new SqlParameter[] { new SqlParameter("@Id", rfa_Tb_RoleAssignmentData.Id) };
+            }
 
           
             DataService cds = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet dsUser = cds.oDataSet(strSql))
+            using (DataSet dsUser = cds.oDataSet(strSql, keys))
                 {
                 // An object set through the property beforehand is filled in place instead of a
                 // new one being created.
@@ -245,8 +251,11 @@ namespace BRAVETIX.RfaStore.Biz
                 }
             }
 
-            // When no entry parses, ids is empty and the text becomes "WHERE Id in ()", which SQL
-            // Server rejects, so the result then rests on how DataSave handles that error.
+            // When no entry parses, false is returned and no statement is sent.
+            if (ids.Count == 0)
+            {
+                return result;
+            }
             strSql = @"DELETE FROM [Rfa_Tb_RoleAssignment] WHERE Id in (" + string.Join(",", ids.ToArray())+")";
             result = cds.DataSave(strSql);
             return result;

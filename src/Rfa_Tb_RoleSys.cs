@@ -90,11 +90,18 @@ namespace BRAVETIX.RfaStore.Biz
             strsql += "Rfa_Tb_Role.UpdateBy,";
             strsql += "Rfa_Tb_Role.UpdateDate";
             strsql += " FROM [Rfa_Tb_Role]";
+            SqlParameter[] keys = new SqlParameter[0];
+            if (this.rfa_Tb_RoleData != null)
+            {
+                // 已设置记录时按其主键取这一条
+                strsql += " WHERE Id=@Id";
+                keys = new SqlParameter[] { new SqlParameter("@Id", this.rfa_Tb_RoleData.Id) };
+            }
 
             #endregion
 
             DataService ds1 = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet ds = ds1.oDataSet(strsql))
+            using (DataSet ds = ds1.oDataSet(strsql, keys))
             {
                 if (this.rfa_Tb_RoleData == null)
                 {
@@ -262,6 +269,11 @@ namespace BRAVETIX.RfaStore.Biz
                         ids.Add(value.ToString());
                     }
                 }
+            }
+
+            if (ids.Count == 0)
+            {
+                return result;
             }
 
             #region SQL

@@ -87,16 +87,22 @@ namespace BRAVETIX.RfaStore.Biz
 		}
 
 		/// <summary>
-		/// Fills the held record from the first row the unfiltered query returns, not from a chosen
-		/// ID.
+		/// Fills the held record from the row of its ID, or, when none is held, from the first row
+		/// the unfiltered query returns.
 		/// </summary>
 		public Rfa_Tb_RootDirectoryData GetRfa_Tb_RootDirectoryData()
 		{
 			string sql = "";
 			sql = "SELECT Rfa_Tb_RootDirectory.ID,Rfa_Tb_RootDirectory.RootName,Rfa_Tb_RootDirectory.DeleteFlag,Rfa_Tb_RootDirectory.Remark,Rfa_Tb_RootDirectory.CreateBy,Rfa_Tb_RootDirectory.CreateDate,Rfa_Tb_RootDirectory.UpdateBy,Rfa_Tb_RootDirectory.UpdateDate FROM [Rfa_Tb_RootDirectory]";
+			SqlParameter[] keys = new SqlParameter[0];
+			if (rfa_Tb_RootDirectoryData != null)
+			{
+				sql += " WHERE ID=@ID";
+				keys = new SqlParameter[] { new SqlParameter("@ID", rfa_Tb_RootDirectoryData.ID) };
+			}
 			DataService ds = new DataService(AppConfiguration.ConnectionString);
 
-			using (DataSet tempDataSet = ds.oDataSet(sql))
+			using (DataSet tempDataSet = ds.oDataSet(sql, keys))
 			{
 				// An existing instance is reused and overwritten, so a caller holding a reference
 				// to it sees the new values.
@@ -210,8 +216,9 @@ namespace BRAVETIX.RfaStore.Biz
 			string sql = "";
 			DataService ds = new DataService(AppConfiguration.ConnectionString);
 			// Keeps only the items that parse as integers. For example "3, x,7" becomes "3,7". A
-			// null or all-invalid list gives "IN ()", which SQL Server rejects.
+			// null or all-invalid list returns false without a statement.
 			string safeIds = string.Join(",", (mulId ?? "").Split(',').Select(s => s.Trim()).Where(s => { int n; return int.TryParse(s, out n); }).ToArray());
+			if (safeIds == "") return result;
 			sql = "DELETE FROM [Rfa_Tb_RootDirectory] WHERE ID in (" + safeIds + ")";
 			result = ds.DataSave(sql);
 			return result;

@@ -70,16 +70,22 @@ public class Rfa_Tb_TreeNodeSys
 	}
 
 	/// <summary>
-	/// The query has no WHERE clause, so this maps the first row the server returns, whatever node
-	/// that is. If the table is empty, the held record is set to null and null is returned, and the
+	/// Maps the row of the held record's Id, or, when none is held, the first row the server
+	/// returns. If no row is found, the held record is set to null and null is returned, and the
 	/// next call creates a new one.
 	/// </summary>
 	public BRAVETIX.RfaStore.DAC.Rfa_Tb_TreeNodeData GetRfa_Tb_TreeNodeData()
 	{
 		string strQuery = "";
 		strQuery = "SELECT " + "Rfa_Tb_TreeNode.Id," + "Rfa_Tb_TreeNode.RootId," + "Rfa_Tb_TreeNode.Name," + "Rfa_Tb_TreeNode.ParentId," + "Rfa_Tb_TreeNode.RoadPath," + "Rfa_Tb_TreeNode.OrderIndex," + "Rfa_Tb_TreeNode.DeleteFlag," + "Rfa_Tb_TreeNode.Remark," + "Rfa_Tb_TreeNode.CreateBy," + "Rfa_Tb_TreeNode.CreateDate," + "Rfa_Tb_TreeNode.UpdateBy," + "Rfa_Tb_TreeNode.UpdateDate " + "FROM [Rfa_Tb_TreeNode]";
+		SqlParameter[] keys = new SqlParameter[0];
+		if (rfa_Tb_TreeNodeData!=null)
+		{
+			strQuery += " WHERE Id=@Id";
+			keys = new SqlParameter[] { new SqlParameter("@Id", rfa_Tb_TreeNodeData.Id) };
+		}
 		DataService ds = new DataService(AppConfiguration.ConnectionString);
-		using (DataSet dataSetResult = ds.oDataSet(strQuery))
+		using (DataSet dataSetResult = ds.oDataSet(strQuery, keys))
 		{
 			// Reuses the object already held, so the caller's instance is overwritten in place
 			// rather than replaced.

@@ -108,11 +108,18 @@ namespace BRAVETIX.RfaStore.Biz
             strsql += "Rfa_Tb_User.UpdateBy,";
             strsql += "Rfa_Tb_User.UpdateDate";
             strsql += " FROM [Rfa_Tb_User]";
+            SqlParameter[] keys = new SqlParameter[0];
+            if (this.rfa_Tb_UserData != null)
+            {
+                // 已设置记录时按其主键取这一条
+                strsql += " WHERE Id=@Id";
+                keys = new SqlParameter[] { new SqlParameter("@Id", this.rfa_Tb_UserData.Id) };
+            }
 
             #endregion
 
             DataService ds1 = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet ds = ds1.oDataSet(strsql))
+            using (DataSet ds = ds1.oDataSet(strsql, keys))
             {
                 if (this.rfa_Tb_UserData == null)
                 {
@@ -355,6 +362,11 @@ namespace BRAVETIX.RfaStore.Biz
                         ids.Add(value.ToString());
                     }
                 }
+            }
+
+            if (ids.Count == 0)
+            {
+                return result;
             }
 
             #region SQL

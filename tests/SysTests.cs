@@ -46,6 +46,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { "Acme", "Bolt" }, Column(ds, "CompanyName"));
             Rfa_Tb_CompanyData data = new Rfa_Tb_CompanySys().GetRfa_Tb_CompanyData();
             Assert.Equal(5, data.MaxNumber);
+            Assert.Equal("Bolt", new Rfa_Tb_CompanySys { Rfa_Tb_CompanyData = new Rfa_Tb_CompanyData { Id = data.Id + 1 } }.GetRfa_Tb_CompanyData().CompanyName);
             data.CompanyName = "Acme Ltd";
             sys.Rfa_Tb_CompanyData = data;
             Assert.True(sys.UpdateData());
@@ -71,6 +72,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { "Design", "Sales" }, Column(sys.GetRfa_Tb_DepartmentDs(), "DepartmentName"));
             Rfa_Tb_DepartmentData data = new Rfa_Tb_DepartmentSys().GetRfa_Tb_DepartmentData();
             Assert.Equal(2, data.CompanyId);
+            Assert.Equal("Sales", new Rfa_Tb_DepartmentSys { Rfa_Tb_DepartmentData = new Rfa_Tb_DepartmentData { Id = data.Id + 1 } }.GetRfa_Tb_DepartmentData().DepartmentName);
             data.DepartmentName = "Design 2";
             sys.Rfa_Tb_DepartmentData = data;
             Assert.True(sys.UpdateData());
@@ -98,6 +100,14 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Rfa_Tb_FamilyData data = new Rfa_Tb_FamilySys().GetRfa_Tb_FamilyData();
             Assert.Equal("F0", data.FamilyName);
             Assert.Equal(4, data.TreeNodeId);
+            Assert.Equal(ids[0], data.ID);
+            Assert.Equal(new byte[] { 1, 2 }, data.FamilyFile);
+            // a record loaded by its ID is written back whole, file included
+            Rfa_Tb_FamilySys loaded = new Rfa_Tb_FamilySys { Rfa_Tb_FamilyData = new Rfa_Tb_FamilyData { ID = ids[1] } };
+            Assert.Equal("F1", loaded.GetRfa_Tb_FamilyData().FamilyName);
+            loaded.Rfa_Tb_FamilyData.Remark = "checked";
+            Assert.True(loaded.UpdateData());
+            Assert.Equal(new object[] { "checked", new byte[] { 1, 2 } }, new[] { Rows(sys.GetRfa_Tb_FamilyDs())[1]["Remark"], Rows(sys.GetRfa_Tb_FamilyDs())[1]["FamilyFile"] });
             sys.Rfa_Tb_FamilyData.FamilyName = "Renamed";
             Assert.True(sys.UpdateData());
             Assert.Equal("Renamed", Rows(sys.GetRfa_Tb_FamilyDs())[2]["FamilyName"]);
@@ -122,6 +132,8 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { familyId, familyId }, Column(ds, "FamilyId"));
             Rfa_Tb_FamilyType_ContentData data = new Rfa_Tb_FamilyType_ContentSys().GetRfa_Tb_FamilyType_ContentData();
             Assert.Equal("one", data.Remark);
+            Assert.Equal(new object[] { familyId, new byte[] { 7 } }, new object[] { data.FamilyId, data.Pic2d });
+            Assert.Equal("two", new Rfa_Tb_FamilyType_ContentSys { Rfa_Tb_FamilyType_ContentData = new Rfa_Tb_FamilyType_ContentData { Id = data.Id + 1 } }.GetRfa_Tb_FamilyType_ContentData().Remark);
             sys.Rfa_Tb_FamilyType_ContentData.Id = data.Id;
             sys.Rfa_Tb_FamilyType_ContentData.Remark = "first";
             Assert.True(sys.UpdateData());
@@ -144,7 +156,8 @@ namespace BRAVETIX.RfaStore.Biz.Tests
                 Assert.True(sys.InsertData());
             }
             Assert.Equal(ids.Cast<object>(), Column(sys.GetRfa_Tb_FamilyTypesDs(), "ID"));
-            Assert.Equal("T0", new Rfa_Tb_FamilyTypesSys().GetRfa_Tb_FamilyTypesData().Name);
+            Assert.Equal(ids[0], new Rfa_Tb_FamilyTypesSys().GetRfa_Tb_FamilyTypesData().ID);
+            Assert.Equal("T1", new Rfa_Tb_FamilyTypesSys { Rfa_Tb_FamilyTypesData = new Rfa_Tb_FamilyTypesData { ID = ids[1] } }.GetRfa_Tb_FamilyTypesData().Name);
             sys.Rfa_Tb_FamilyTypesData.Name = "Tall";
             Assert.True(sys.UpdateData());
             Assert.Equal("Tall", Rows(sys.GetRfa_Tb_FamilyTypesDs())[1]["Name"]);
@@ -167,7 +180,8 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             DataSet ds = sys.GetRfa_Tb_Family_ContentDs();
             Assert.Equal(new object[] { new byte[] { 1 }, new byte[] { 2 } }, Column(ds, "FileContent"));
             Rfa_Tb_Family_ContentData data = new Rfa_Tb_Family_ContentSys().GetRfa_Tb_Family_ContentData();
-            Assert.Equal(Rows(ds)[0]["Id"], data.Id);
+            Assert.Equal(new object[] { Rows(ds)[0]["Id"], Rows(ds)[0]["FamilyId"], new byte[] { 1 } }, new object[] { data.Id, data.FamilyId, data.FileContent });
+            Assert.Equal(new byte[] { 2 }, new Rfa_Tb_Family_ContentSys { Rfa_Tb_Family_ContentData = new Rfa_Tb_Family_ContentData { Id = data.Id + 1 } }.GetRfa_Tb_Family_ContentData().FileContent);
             sys.Rfa_Tb_Family_ContentData.Id = data.Id;
             sys.Rfa_Tb_Family_ContentData.FileContent = new byte[] { 5 };
             Assert.True(sys.UpdateData());
@@ -191,6 +205,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { "Read", "Write" }, Column(sys.GetRfa_Tb_JurisdictionDs(), "JurisdictionName"));
             Rfa_Tb_JurisdictionData data = new Rfa_Tb_JurisdictionSys().GetRfa_Tb_JurisdictionData();
             Assert.Equal("read", data.JurisdictionValue);
+            Assert.Equal("Write", new Rfa_Tb_JurisdictionSys { Rfa_Tb_JurisdictionData = new Rfa_Tb_JurisdictionData { Id = data.Id + 1 } }.GetRfa_Tb_JurisdictionData().JurisdictionName);
             data.JurisdictionName = "Browse";
             sys.Rfa_Tb_JurisdictionData = data;
             Assert.True(sys.UpdateData());
@@ -209,12 +224,15 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Guid[] ids = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
             foreach (Guid id in ids)
             {
-                sys.Rfa_Tb_ParameterDefData = new Rfa_Tb_ParameterDefData { ID = id, FamilyId = Guid.NewGuid(), Name = "P" + Array.IndexOf(ids, id), StorageType = 3, Formula = "", ParameterType = 1, Remark = "", CreateBy = "t", CreateDate = Date, UpdateBy = "t", UpdateDate = Date };
+                sys.Rfa_Tb_ParameterDefData = new Rfa_Tb_ParameterDefData { ID = id, FamilyId = Guid.NewGuid(), Name = "P" + Array.IndexOf(ids, id), StorageType = 3, ParameterType = 1, CreateBy = "t", CreateDate = Date, UpdateBy = "t", UpdateDate = Date };
                 Assert.True(sys.InsertData());
             }
             Assert.Equal(ids.Cast<object>(), Column(sys.GetRfa_Tb_ParameterDefDs(), "ID"));
+            Assert.Equal(new object[] { DBNull.Value, DBNull.Value }, new[] { Rows(sys.GetRfa_Tb_ParameterDefDs())[0]["Formula"], Rows(sys.GetRfa_Tb_ParameterDefDs())[0]["Remark"] });
             Rfa_Tb_ParameterDefData data = new Rfa_Tb_ParameterDefSys().GetRfa_Tb_ParameterDefData();
             Assert.Equal((byte)3, data.StorageType);
+            Assert.Equal(ids[0], data.ID);
+            Assert.Equal("P1", new Rfa_Tb_ParameterDefSys { Rfa_Tb_ParameterDefData = new Rfa_Tb_ParameterDefData { ID = ids[1] } }.GetRfa_Tb_ParameterDefData().Name);
             sys.Rfa_Tb_ParameterDefData.Name = "Length";
             Assert.True(sys.UpdateData());
             Assert.Equal("Length", Rows(sys.GetRfa_Tb_ParameterDefDs())[2]["Name"]);
@@ -236,7 +254,10 @@ namespace BRAVETIX.RfaStore.Biz.Tests
                 Assert.True(sys.InsertData());
             }
             Assert.Equal(ids.Cast<object>(), Column(sys.GetRfa_Tb_ParameterValueDs(), "ID"));
-            Assert.Equal("v0", new Rfa_Tb_ParameterValueSys().GetRfa_Tb_ParameterValueData().StorageValue);
+            Rfa_Tb_ParameterValueData data = new Rfa_Tb_ParameterValueSys().GetRfa_Tb_ParameterValueData();
+            Assert.Equal("v0", data.StorageValue);
+            Assert.Equal(new[] { ids[0], Rows(sys.GetRfa_Tb_ParameterValueDs())[0]["ParamDefId"], Rows(sys.GetRfa_Tb_ParameterValueDs())[0]["FamilyTypeId"] }, new object[] { data.ID, data.ParamDefId, data.FamilyTypeId });
+            Assert.Equal("v1", new Rfa_Tb_ParameterValueSys { Rfa_Tb_ParameterValueData = new Rfa_Tb_ParameterValueData { ID = ids[1] } }.GetRfa_Tb_ParameterValueData().StorageValue);
             sys.Rfa_Tb_ParameterValueData.StorageValue = "1200";
             Assert.True(sys.UpdateData());
             Assert.Equal("1200", Rows(sys.GetRfa_Tb_ParameterValueDs())[2]["StorageValue"]);
@@ -259,6 +280,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { 11, 12 }, Column(sys.GetRfa_Tb_RoleAssignmentDs(), "UserId"));
             Rfa_Tb_RoleAssignmentData data = new Rfa_Tb_RoleAssignmentSys().GetRfa_Tb_RoleAssignmentData();
             Assert.Equal(11, data.UserId);
+            Assert.Equal(12, new Rfa_Tb_RoleAssignmentSys { Rfa_Tb_RoleAssignmentData = new Rfa_Tb_RoleAssignmentData { Id = data.Id + 1 } }.GetRfa_Tb_RoleAssignmentData().UserId);
             data.RoleId = 4;
             sys.Rfa_Tb_RoleAssignmentData = data;
             Assert.True(sys.UpdateData());
@@ -282,6 +304,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { "Admin", "Viewer" }, Column(sys.GetRfa_Tb_RoleDs(), "RoleName"));
             Rfa_Tb_RoleData data = new Rfa_Tb_RoleSys().GetRfa_Tb_RoleData();
             Assert.Equal(2, data.JurisdictionId);
+            Assert.Equal("Viewer", new Rfa_Tb_RoleSys { Rfa_Tb_RoleData = new Rfa_Tb_RoleData { Id = data.Id + 1 } }.GetRfa_Tb_RoleData().RoleName);
             data.RoleName = "Owner";
             sys.Rfa_Tb_RoleData = data;
             Assert.True(sys.UpdateData());
@@ -305,6 +328,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { "Root1", "Root2" }, Column(sys.GetRfa_Tb_RootDirectoryDs(), "RootName"));
             Rfa_Tb_RootDirectoryData data = new Rfa_Tb_RootDirectorySys().GetRfa_Tb_RootDirectoryData();
             Assert.Equal(1, data.ID);
+            Assert.Equal("Root2", new Rfa_Tb_RootDirectorySys { Rfa_Tb_RootDirectoryData = new Rfa_Tb_RootDirectoryData { ID = 2 } }.GetRfa_Tb_RootDirectoryData().RootName);
             data.RootName = "Architecture";
             sys.Rfa_Tb_RootDirectoryData = data;
             Assert.True(sys.UpdateData());
@@ -328,6 +352,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { "Doors", "Windows" }, Column(sys.GetRfa_Tb_TreeNodeDs(), "Name"));
             Rfa_Tb_TreeNodeData data = new Rfa_Tb_TreeNodeSys().GetRfa_Tb_TreeNodeData();
             Assert.Equal("Arch->Doors", data.RoadPath);
+            Assert.Equal("Windows", new Rfa_Tb_TreeNodeSys { Rfa_Tb_TreeNodeData = new Rfa_Tb_TreeNodeData { Id = data.Id + 1 } }.GetRfa_Tb_TreeNodeData().Name);
             data.OrderIndex = 9;
             sys.Rfa_Tb_TreeNodeData = data;
             Assert.True(sys.UpdateData());
@@ -351,6 +376,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new object[] { "u7", "u8" }, Column(sys.GetRfa_Tb_UserDs(), "UserName"));
             Rfa_Tb_UserData data = new Rfa_Tb_UserSys().GetRfa_Tb_UserData();
             Assert.Equal(7, data.Id);
+            Assert.Equal("u8", new Rfa_Tb_UserSys { Rfa_Tb_UserData = new Rfa_Tb_UserData { Id = 8 } }.GetRfa_Tb_UserData().UserName);
             Assert.Equal(DateTime.Parse(Date), DateTime.Parse(data.CreateDate));
             data.Email = "seven@x";
             sys.Rfa_Tb_UserData = data;

@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -20,9 +21,18 @@ namespace BRAVETIX.DataAccess
         /// </summary>
         public DataSet oDataSet(string sql)
         {
+            return oDataSet(sql, new SqlParameter[0]);
+        }
+
+        /// <summary>
+        /// 执行带参数的查询，返回数据集
+        /// </summary>
+        public DataSet oDataSet(string sql, SqlParameter[] parms)
+        {
             DataSet ds = new DataSet();
             using (SqlDataAdapter adapter = new SqlDataAdapter(sql, connectionString))
             {
+                adapter.SelectCommand.Parameters.AddRange(parms);
                 adapter.Fill(ds);
             }
             return ds;
@@ -37,10 +47,18 @@ namespace BRAVETIX.DataAccess
         }
 
         /// <summary>
-        /// 执行带参数的语句，至少影响一行时返回 true；服务器报错时返回 false
+        /// 执行带参数的语句，至少影响一行时返回 true；服务器报错时返回 false。
+        /// 值为 null 的参数按数据库 NULL 传送
         /// </summary>
         public bool DataSave(string sql, SqlParameter[] parms)
         {
+            foreach (SqlParameter parm in parms)
+            {
+                if (parm.Value == null)
+                {
+                    parm.Value = DBNull.Value;
+                }
+            }
             try
             {
                 using (SqlConnection conn = new SqlConnection(connectionString))

@@ -311,15 +311,23 @@ namespace SqlServerStandIn
             string procedure = nameLength == 0xFFFF ? "#" + r.UInt16() : r.Unicode(nameLength);
             r.UInt16();
             List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
+            string notSupplied = null;
             while (!r.End && r.Peek() != 0x80 && r.Peek() != 0xFF)
             {
                 string name = r.Unicode(r.Byte());
-                r.Byte();
+                // status bit 0x02: the client sent no value (a parameter whose Value is null)
+                if ((r.Byte() & 0x02) != 0 && notSupplied == null) notSupplied = name;
                 parameters.Add(new KeyValuePair<string, object>(name, r.TypedValue()));
             }
             if ((procedure != "#10" && !procedure.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase)) || parameters.Count == 0)
             {
                 w.Error(2812, 16, 62, "Could not find stored procedure '" + procedure + "'.");
+                w.Done(0xFE, 0x0002, 0, 0);
+                return;
+            }
+            if (notSupplied != null)
+            {
+                w.Error(8178, 16, 1, "The parameterized query '" + parameters[1].Value + "' expects the parameter '" + notSupplied + "', which was not supplied.");
                 w.Done(0xFE, 0x0002, 0, 0);
                 return;
             }
