@@ -34,8 +34,7 @@ namespace BRAVETIX.RfaStore.Biz
         /// </summary>
         public void AddCompanyInfo(Rfa_Tb_Company entity)
         {
-            // Every exception is swallowed, so the caller cannot tell whether the record was
-            // saved.
+            // A failed save is thrown on to the caller.
             try
             {
                 if (entity != null)
@@ -46,7 +45,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch
             {
-
+                throw;
             }
         }
         #endregion 
@@ -58,9 +57,8 @@ namespace BRAVETIX.RfaStore.Biz
         /// </summary>
         public List<Rfa_Tb_Company> GetCompanyList(string _where)
         {
-            // The argument is replaced with a condition that is always true, so all companies are
-            // returned whatever the caller passes.
-            _where = " 1=1 ";
+            // An empty condition returns all companies.
+            if (string.IsNullOrEmpty(_where)) _where = " 1=1 ";
 
             List<Rfa_Tb_Company> _list = null;
             // Dynamic string predicate on an ObjectQuery, which needs System.Data.Entity.Core.Objects.
@@ -98,8 +96,8 @@ namespace BRAVETIX.RfaStore.Biz
         {
             try
             {
-                // First throws when the id is missing; that exception is swallowed by the catch,
-                // so the null check never sees a null value.
+                // First throws when the id is missing, and the catch hands that exception on, so
+                // the null check never sees a null value.
                 Rfa_Tb_Company entity = this.DataContext.Rfa_Tb_Company.First(c => c.Id == cid);
                 if (entity != null)
                 {
@@ -110,7 +108,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch
             {
-
+                throw;
             }
         }
         #endregion 
@@ -126,8 +124,8 @@ namespace BRAVETIX.RfaStore.Biz
             {
                 if (entity != null)
                 {
-                    // A missing id makes _info null, and the exception thrown on the next line is
-                    // swallowed, so nothing is updated.
+                    // A missing id makes _info null, and the exception thrown on the next line goes
+                    // on to the caller.
                     Rfa_Tb_Company _info = this.DataContext.Rfa_Tb_Company.FirstOrDefault(o => o.Id == entity.Id);
                     _info.CompanyName = entity.CompanyName;
                     _info.CompanyDb = entity.CompanyDb;
@@ -145,7 +143,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch
             {
-
+                throw;
             }
 
         }

@@ -40,13 +40,13 @@ namespace BRAVETIX.RfaStore.Biz
                 if (entity != null)
                 {
                     // A null entity does nothing. Otherwise the entity is added and saved at once,
-                    // and any failure is swallowed.
+                    // and any failure is thrown on to the caller.
                     DataContext.AddToRfa_Tb_Department(entity);
                     DataContext.SaveChanges();
                 }
             }
             catch
-            { }
+            { throw; }
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public List<Rfa_Tb_Department> GetDepartmentList(string _where)
         {
-            _where = " 1=1 ";
+            if (string.IsNullOrEmpty(_where)) _where = " 1=1 ";
             List<Rfa_Tb_Department> list_datacontext = null;
             list_datacontext = DataContext.Rfa_Tb_Department.Where(_where).ToList();
             return list_datacontext;
@@ -92,8 +92,8 @@ namespace BRAVETIX.RfaStore.Biz
         {
             try
             {
-                // When no row matches, First throws and the catch ends the call without saving
-                // anything.
+                // When no row matches, First throws and the catch hands the exception on without
+                // saving anything.
                 Rfa_Tb_Department entity = DataContext.Rfa_Tb_Department.First(c => c.Id == cid);
                 if (entity != null)
                 {
@@ -102,7 +102,7 @@ namespace BRAVETIX.RfaStore.Biz
                 DataContext.SaveChanges();
             }
             catch
-            { }
+            { throw; }
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace BRAVETIX.RfaStore.Biz
                 }
             }
             catch
-            { }
+            { throw; }
         }
 
     }

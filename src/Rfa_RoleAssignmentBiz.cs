@@ -11,8 +11,8 @@ namespace BRAVETIX.RfaStore.Biz
     public class Rfa_RoleAssignmentBiz
     {
         /// <summary>
-        /// The context is shared by every method, so a failed SaveChanges leaves its pending
-        /// changes queued and they are retried on the next save.
+        /// The context is shared by every method. A failed SaveChanges drops its pending adds
+        /// and deletes, keeps its pending edits for the next save, and is thrown on to the caller.
         /// </summary>
         private BRAVETIX_RFASTORECONTEXT _dataContext;
 
@@ -28,7 +28,7 @@ namespace BRAVETIX.RfaStore.Biz
         /// <param name="ra">用戶權限指派實體類</param>
         public void AddRoleAssignment(Rfa_Tb_RoleAssignment ra)
         {
-            // Exceptions are swallowed, so callers get no signal that the insert failed.
+            // A failed insert is thrown on to the caller.
             try
             {
                 _dataContext.AddToRfa_Tb_RoleAssignment(ra);
@@ -36,7 +36,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch//產生異常代表數據庫出現問題
             {
-
+                throw;
             }
 
         }
@@ -50,7 +50,7 @@ namespace BRAVETIX.RfaStore.Biz
             try
             {
                 // All items are saved in one SaveChanges call, so they are written together or not
-                // at all. A null list throws, and that exception is swallowed too.
+                // at all. A null list throws too.
                 foreach (Rfa_Tb_RoleAssignment ra in listRa)
                 {
                     _dataContext.AddToRfa_Tb_RoleAssignment(ra);
@@ -59,7 +59,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch//產生異常代表數據庫出現問題
             {
-
+                throw;
             }
 
         }
@@ -75,13 +75,13 @@ namespace BRAVETIX.RfaStore.Biz
             try
             {
                 // ra must belong to this class's context; a null or foreign entity throws, and the
-                // exception is swallowed.
+                // exception goes on to the caller.
                 this._dataContext.DeleteObject(ra);
                 _dataContext.SaveChanges();
             }
             catch//產生異常代表數據庫出現問題
             {
-
+                throw;
             }
 
 
@@ -94,13 +94,13 @@ namespace BRAVETIX.RfaStore.Biz
             try
             {
                 // Deletes a role despite the class being about assignments; any database failure,
-                // such as existing references, is swallowed.
+                // such as existing references, goes on to the caller.
                 this._dataContext.DeleteObject(ra);
                 _dataContext.SaveChanges();
             }
             catch//產生異常代表數據庫出現問題
             {
-
+                throw;
             }
 
 
@@ -123,7 +123,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch//產生異常代表數據庫出現問題
             {
-
+                throw;
             }
 
 
@@ -150,7 +150,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch//產生異常代表數據庫出現問題
             {
-
+                throw;
             }
 
             
@@ -172,6 +172,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch//產生異常代表數據庫出現問題
             {
+                throw;
             }
 
 

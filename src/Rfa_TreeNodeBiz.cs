@@ -78,9 +78,8 @@ namespace BRAVETIX.RfaStore.Biz
             {
                 case "root":
                     {
-                        // The id is parsed as Int16, so it must lie within -32768..32767 or Parse
-                        // throws. Non-numeric text also throws.
-                        Int16 cid = Int16.Parse(childName);
+                        // Non-numeric text throws.
+                        int cid = int.Parse(childName);
                         // Top-level categories have no ParentId and belong to the root through
                         // RootId.
                         var childCatagorys = catagorys.Where(x => x.ParentId == null && x.RootId == (int)cid);                        
@@ -107,7 +106,7 @@ namespace BRAVETIX.RfaStore.Biz
                     break;
                 case "node":
                     {
-                        Int16 cid = Int16.Parse(childName);
+                        int cid = int.Parse(childName);
                         var childCatagorys = catagorys.Where(x => x.ParentId == (int)cid);
 
                         if (order == OrderByMode.ByName)
@@ -345,11 +344,16 @@ namespace BRAVETIX.RfaStore.Biz
             int.TryParse(child, out id);
 
             tempTree = _DataContext.Rfa_Tb_TreeNode.FirstOrDefault(x => x.Id == id);
+            string oldPath = tempTree.RoadPath;
             // FullPath uses the tree view's path separator, "\\" by default, and it is turned into
-            // "->" to match stored RoadPath values. Only this row's RoadPath is rewritten. The
-            // node must have a parent.
+            // "->" to match stored RoadPath values. The node must have a parent.
             tempTree.RoadPath = treeNode.Parent.FullPath.Replace("\\", "->") + "->" + strNodeName;
             tempTree.Name = strNodeName;
+            // 子分类路径中的旧名称一并改掉
+            foreach (Rfa_Tb_TreeNode item in _DataContext.Rfa_Tb_TreeNode.Where(x => x.RootId == tempTree.RootId).ToList())
+            {
+                if (item.RoadPath != null && item.RoadPath.StartsWith(oldPath + "->")) item.RoadPath = tempTree.RoadPath + item.RoadPath.Substring(oldPath.Length);
+            }
             _DataContext.SaveChanges();
 
         }
@@ -498,13 +502,13 @@ namespace BRAVETIX.RfaStore.Biz
                 treeNodeMapperDic.Add((int)item.Id,_tempTreeNode.Id);
             }
 
-            List<Rfa_Tb_TreeNode> allidtrees = _DataContext.Rfa_Tb_TreeNode.ToList();
+            // Only the rows copied above are remapped; the library's own rows keep their ParentId.
+            List<Rfa_Tb_TreeNode> allidtrees = _DataContext.Rfa_Tb_TreeNode.ToList().Where(x => treeNodeMapperDic.ContainsValue(x.Id)).ToList();
             foreach (Rfa_Tb_TreeNode item in allidtrees)
             {
                 if (item.ParentId != null)
                 {
-                    // Every row in this library with a ParentId is remapped through the map. A
-                    // ParentId that is not a copied master id throws KeyNotFoundException.
+                    // A copied row's ParentId is a master id, and the map gives its copy.
                     item.ParentId = treeNodeMapperDic[(int)item.ParentId];
                 }
             }

@@ -27,6 +27,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch
             {
+                throw;
             }
         }
 
@@ -44,6 +45,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch
             {
+                throw;
             }
         }
 
@@ -145,6 +147,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
             catch
             {
+                throw;
             }
         }
 

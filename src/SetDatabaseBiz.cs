@@ -82,6 +82,8 @@ namespace BRAVETIX.RfaStore.Biz
                 {
                     result = true;
                 }
+                // Closing the response frees its pooled connection for the next check.
+                resp.Close();
             }
             catch (System.Net.WebException ex)
             {
@@ -90,6 +92,7 @@ namespace BRAVETIX.RfaStore.Biz
                     // The server answered with an error status. Anything but 404 counts as
                     // existing, so 403 or 500 both give true.
                     result = (ex.Response as System.Net.HttpWebResponse).StatusCode != System.Net.HttpStatusCode.NotFound;
+                    ex.Response.Close();
                 }
                 catch
                 {

@@ -42,7 +42,7 @@ namespace BRAVETIX.RfaStore.Biz
         public void InsertTest(RFASTORE.EF.Rfa_Tb_User rr)
         {
             // AddToRfa_Tb_User queues the insert and SaveChanges writes it; if saving fails, the
-            // entity stays queued on the shared context.
+            // insert is dropped from the shared context and the exception is thrown.
             DataContext.AddToRfa_Tb_User(rr);
             DataContext.SaveChanges();
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Data.Entity.Core;
 using RFASTORE.EF;
 using Xunit;
 
@@ -43,6 +44,12 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new[] { 2 }, biz.GetUserListByUserType(1).Select(u => u.Id));
 
             Rfa_Tb_User li = biz.GetUserInfo(2);
+            StandInFixture.WithUniqueIndex("Rfa_Tb_User", "UserName", () =>
+            {
+                li.UserName = "zhang";
+                Assert.Throws<UpdateException>(() => biz.UpdateUserInfo(li));
+            });
+            li.UserName = "li";
             li.RealName = "Li Lei";
             biz.UpdateUserInfo(li);
             biz.DeleteUserInof(1);
@@ -63,10 +70,12 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(new[] { 2, 3 }, biz.GetUserListInfoByCompanyAndDepartment(-1, 101, 9).Select(u => u.Id).OrderBy(i => i));
             Assert.Null(biz.GetUserListInfoByCompanyAndDepartment(-1, 0, 0));
             Assert.Throws<InvalidOperationException>(() => biz.GetUserInfo(99));
-            biz.DeleteUserInof(99);
-            // a user whose id is taken is not added, and the failure is not thrown
-            new Rfa_UserBiz().AddUserInfo(User(2, "dup", 0, 0, 0));
+            Assert.Throws<InvalidOperationException>(() => biz.DeleteUserInof(99));
+            // a user whose id is taken is not added, the failure is thrown, and the next add still saves
+            Assert.Throws<UpdateException>(() => biz.AddUserInfo(User(2, "dup", 0, 0, 0)));
+            biz.AddUserInfo(User(4, "zhao", 0, 0, 0));
             Assert.Null(new Rfa_UserBiz().GetUserInfoByName("dup"));
+            Assert.Equal(4, new Rfa_UserBiz().GetUserInfoByName("zhao").Id);
         }
 
         [Fact]
@@ -171,6 +180,36 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         }
 
         [Fact]
+        public void RoleAssignmentFailuresReachTheCaller()
+        {
+            new Rfa_RoleBiz().AddNewRole(new Rfa_Tb_Role { RoleName = "Admin" });
+            Rfa_RoleAssignmentBiz biz = new Rfa_RoleAssignmentBiz();
+            Rfa_Tb_Role role = biz.GetAllRoles().Single();
+            biz.AddRoleAssignment(new Rfa_Tb_RoleAssignment { UserId = 1, RoleId = role.Id });
+            Rfa_Tb_RoleAssignment first = biz.GetAllRoleAssignmentByUserID(1).Single();
+            StandInFixture.WithUniqueIndex("Rfa_Tb_RoleAssignment", "UserId, RoleId", () =>
+            {
+                Assert.Throws<UpdateException>(() => biz.AddRoleAssignment(new Rfa_Tb_RoleAssignment { UserId = 1, RoleId = role.Id }));
+                Assert.Throws<UpdateException>(() => biz.AddRoleAssignment(new List<Rfa_Tb_RoleAssignment>
+                {
+                    new Rfa_Tb_RoleAssignment { UserId = 2, RoleId = role.Id },
+                    new Rfa_Tb_RoleAssignment { UserId = 1, RoleId = role.Id }
+                }));
+                biz.AddRoleAssignment(new Rfa_Tb_RoleAssignment { UserId = 3, RoleId = role.Id });
+                first.UserId = 3;
+                Assert.Throws<UpdateException>(() => biz.UpdateRoleAssignment(first));
+                Assert.Throws<UpdateException>(() => biz.SaveRoleAssignment());
+                first.UserId = 1;
+            });
+            Assert.Throws<NullReferenceException>(() => biz.AddRoleAssignment((List<Rfa_Tb_RoleAssignment>)null));
+            Rfa_RoleAssignmentBiz other = new Rfa_RoleAssignmentBiz();
+            Assert.Throws<InvalidOperationException>(() => biz.DeleteRoleAssignment(other.GetRoleAssignmentByID(first.Id)));
+            Assert.Throws<InvalidOperationException>(() => biz.DeleteRoleAssignment(other.GetAllRoleAssignment()));
+            Assert.Throws<InvalidOperationException>(() => biz.DeleteRole(other.GetRoleInfoByRoleId(role.Id)));
+            Assert.Equal(new[] { 1, 3 }, new Rfa_RoleAssignmentBiz().GetAllRoleAssignment().Select(r => r.UserId).OrderBy(i => i));
+        }
+
+        [Fact]
         public void RoleAssignmentLookups()
         {
             AddUsers(User(1, "zhang", 10, 100, 0), User(2, "li", 10, 101, 1), User(3, "wang", 11, 101, 1));
@@ -202,7 +241,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             biz.AddDepartmentInfo(null);
 
             Rfa_DepartmentBiz reader = new Rfa_DepartmentBiz();
-            Assert.Equal(2, reader.GetDepartmentList("DepartmentName = 'Sales'").Count);
+            Assert.Equal(4, reader.GetDepartmentList("it.DepartmentName = 'Sales'").Single().CompanyId);
             Rfa_Tb_Department design = reader.GetDepartmentInfoByName("Design");
             Assert.Equal("Design", reader.GetDepartmentInfo(design.Id).DepartmentName);
             Assert.Null(reader.GetDepartmentInfoByName("None"));
@@ -212,10 +251,14 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Rfa_Tb_Department updated = new Rfa_DepartmentBiz().GetDepartmentInfo(design.Id);
             Assert.Equal(new object[] { "Drawing", "r", "editor", "d", 4 }, new object[] { updated.DepartmentName, updated.Remark, updated.UpdateBy, updated.DepartmentValue, updated.CompanyId });
             Assert.NotNull(updated.UpdateDate);
+            Assert.Throws<NullReferenceException>(() => new Rfa_DepartmentBiz().UpdateDepartmentInfo(new Rfa_Tb_Department { Id = -1 }));
+            StandInFixture.WithUniqueIndex("Rfa_Tb_Department", "DepartmentName", () =>
+                Assert.Throws<UpdateException>(() => biz.AddDepartmentInfo(new Rfa_Tb_Department { DepartmentName = "Sales" })));
 
             new Rfa_DepartmentBiz().DeleteDepartmentInof(design.Id);
-            new Rfa_DepartmentBiz().DeleteDepartmentInof(-1);
-            Assert.Equal("Sales", new Rfa_DepartmentBiz().GetDepartmentList(null).Single().DepartmentName);
+            Assert.Throws<InvalidOperationException>(() => biz.DeleteDepartmentInof(-1));
+            biz.AddDepartmentInfo(new Rfa_Tb_Department { DepartmentName = "Support" });
+            Assert.Equal(new[] { "Sales", "Support" }, new Rfa_DepartmentBiz().GetDepartmentList(null).Select(d => d.DepartmentName));
         }
 
         [Fact]
@@ -226,7 +269,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             biz.AddCompanyInfo(new Rfa_Tb_Company { CompanyName = "Bolt", CompanyDb = "BoltDb" });
 
             Rfa_CompanyBiz reader = new Rfa_CompanyBiz();
-            Assert.Equal(2, reader.GetCompanyList("CompanyName = 'Bolt'").Count);
+            Assert.Equal("BoltDb", reader.GetCompanyList("it.CompanyName = 'Bolt'").Single().CompanyDb);
             Rfa_Tb_Company acme = reader.GetCompanyInfoByName("Acme");
             Assert.Equal("AcmeDb", reader.GetCompanyInfo(acme.Id).CompanyDb);
             Assert.Null(reader.GetCompanyInfo(-1));
@@ -236,11 +279,14 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Rfa_Tb_Company updated = new Rfa_CompanyBiz().GetCompanyInfo(acme.Id);
             Assert.Equal(new object[] { "Acme Ltd", "Db2", "sa", "pw", "127.0.0.1", 1, "r", "editor", 5, "creator" },
                 new object[] { updated.CompanyName, updated.CompanyDb, updated.DbAccount, updated.DbPwd, updated.DbIpAddress, updated.Status, updated.Remark, updated.UpdateBy, updated.MaxNumber, updated.CreateBy });
-            new Rfa_CompanyBiz().UpdateCompanyInfo(new Rfa_Tb_Company { Id = -1, CompanyName = "Nobody" });
+            Assert.Throws<NullReferenceException>(() => new Rfa_CompanyBiz().UpdateCompanyInfo(new Rfa_Tb_Company { Id = -1, CompanyName = "Nobody" }));
+            StandInFixture.WithUniqueIndex("Rfa_Tb_Company", "CompanyName", () =>
+                Assert.Throws<UpdateException>(() => biz.AddCompanyInfo(new Rfa_Tb_Company { CompanyName = "Bolt" })));
 
             new Rfa_CompanyBiz().DeleteCompanyInof(acme.Id);
-            new Rfa_CompanyBiz().DeleteCompanyInof(-1);
-            Assert.Equal("Bolt", new Rfa_CompanyBiz().GetCompanyList("").Single().CompanyName);
+            Assert.Throws<InvalidOperationException>(() => biz.DeleteCompanyInof(-1));
+            biz.AddCompanyInfo(new Rfa_Tb_Company { CompanyName = "Cord" });
+            Assert.Equal(new[] { "Bolt", "Cord" }, new Rfa_CompanyBiz().GetCompanyList("").Select(c => c.CompanyName));
         }
 
         [Fact]

@@ -44,6 +44,14 @@ namespace BRAVETIX.RfaStore.Biz.Tests
                     Exec("DELETE FROM [" + table + "]", db);
         }
 
+        /// <summary>Runs the action while the main store refuses a second row with the same values in the columns.</summary>
+        public static void WithUniqueIndex(string table, string columns, Action action)
+        {
+            Exec("CREATE UNIQUE INDEX IX_Test ON [" + table + "] (" + columns + ")");
+            try { action(); }
+            finally { Exec("DROP INDEX IX_Test"); }
+        }
+
         public static void Exec(string sql, string db = "RfaStore")
         {
             Scalar(sql, db);

@@ -67,6 +67,13 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal("root1=Arch(" + d + "=Doors(" + s + "=Single " + b + "=Double) " + w + "=Windows) root2=MEP", Shape(view.Nodes));
             biz.LoadTreeNode(OrderByMode.ByName, view);
             Assert.Equal("root1=Arch(" + d + "=Doors(" + b + "=Double " + s + "=Single) " + w + "=Windows) root2=MEP", Shape(view.Nodes));
+
+            // ids past 32767 load too
+            StandInFixture.Exec("INSERT INTO Rfa_Tb_RootDirectory (ID, RootName, DeleteFlag) VALUES (40000, 'Big', 0)");
+            StandInFixture.Exec("INSERT INTO Rfa_Tb_TreeNode (Id, RootId, Name, OrderIndex, DeleteFlag) VALUES (40001, 40000, 'Wide', 9, 0)");
+            int leaf = biz.CreateTreeNode(Node(40001), "", "Leaf");
+            biz.LoadTreeNode(OrderByMode.ByName, view);
+            Assert.EndsWith(" root40000=Big(node40001=Wide(node" + leaf + "=Leaf))", Shape(view.Nodes));
         }
 
         [Fact]
@@ -152,12 +159,15 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         public void InheritTreeNodeCopiesTheMainTreeIntoTheSubStore()
         {
             int[] ids = Build(new Rfa_TreeNodeBiz(0));
-            // a top-level category already in the sub store shifts the new ids away from the main ones
+            // a top-level category already in the sub store shifts the new ids away from the main ones,
+            // and its own child keeps its parent
             StandInFixture.Exec("INSERT INTO Rfa_Tb_TreeNode (RootId, Name, DeleteFlag) VALUES (2, 'Local', 0)", "Sub_RfaStore");
+            StandInFixture.Exec("INSERT INTO Rfa_Tb_TreeNode (RootId, Name, ParentId, DeleteFlag) SELECT 2, 'Local child', Id, 0 FROM Rfa_Tb_TreeNode", "Sub_RfaStore");
             new Rfa_TreeNodeBiz(1).InheritTreeNode();
 
             var copied = new Rfa_TreeNodeBiz(1).GetAllTreeNode().ToDictionary(t => t.Name);
-            Assert.Equal(new[] { "Doors", "Double", "Local", "Single", "Windows" }, copied.Keys.OrderBy(n => n));
+            Assert.Equal(new[] { "Doors", "Double", "Local", "Local child", "Single", "Windows" }, copied.Keys.OrderBy(n => n));
+            Assert.Equal(copied["Local"].Id, copied["Local child"].ParentId);
             Assert.NotEqual(ids[0], copied["Doors"].Id);
             Assert.Equal(copied["Doors"].Id, copied["Single"].ParentId);
             Assert.Equal(copied["Doors"].Id, copied["Double"].ParentId);

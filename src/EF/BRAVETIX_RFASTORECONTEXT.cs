@@ -1,3 +1,4 @@
+using System.Data.Entity;
 using System.Data.Entity.Core.EntityClient;
 using System.Data.Entity.Core.Objects;
 
@@ -11,6 +12,26 @@ namespace RFASTORE.EF
         public BRAVETIX_RFASTORECONTEXT(EntityConnection connection)
             : base(connection)
         {
+        }
+
+        /// <summary>
+        /// 保存失败时撤销未保存的新增和删除再抛出异常，免得它们留在上下文里让之后的每次保存都失败；
+        /// 修改保留，可再次保存
+        /// </summary>
+        public override int SaveChanges(SaveOptions options)
+        {
+            try
+            {
+                return base.SaveChanges(options);
+            }
+            catch
+            {
+                foreach (ObjectStateEntry entry in ObjectStateManager.GetObjectStateEntries(EntityState.Added | EntityState.Deleted))
+                {
+                    entry.ChangeState(entry.State == EntityState.Added ? EntityState.Detached : EntityState.Unchanged);
+                }
+                throw;
+            }
         }
 
         private ObjectSet<Rfa_Tb_Company> _Rfa_Tb_Company;
