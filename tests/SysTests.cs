@@ -107,7 +107,8 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal("F1", loaded.GetRfa_Tb_FamilyData().FamilyName);
             loaded.Rfa_Tb_FamilyData.Remark = "checked";
             Assert.True(loaded.UpdateData());
-            Assert.Equal(new object[] { "checked", new byte[] { 1, 2 } }, new[] { Rows(sys.GetRfa_Tb_FamilyDs())[1]["Remark"], Rows(sys.GetRfa_Tb_FamilyDs())[1]["FamilyFile"] });
+            DataRow second = Rows(sys.GetRfa_Tb_FamilyDs())[1];
+            Assert.Equal(new object[] { "checked", new byte[] { 1, 2 } }, new[] { second["Remark"], second["FamilyFile"] });
             sys.Rfa_Tb_FamilyData.FamilyName = "Renamed";
             Assert.True(sys.UpdateData());
             Assert.Equal("Renamed", Rows(sys.GetRfa_Tb_FamilyDs())[2]["FamilyName"]);
@@ -228,7 +229,8 @@ namespace BRAVETIX.RfaStore.Biz.Tests
                 Assert.True(sys.InsertData());
             }
             Assert.Equal(ids.Cast<object>(), Column(sys.GetRfa_Tb_ParameterDefDs(), "ID"));
-            Assert.Equal(new object[] { DBNull.Value, DBNull.Value }, new[] { Rows(sys.GetRfa_Tb_ParameterDefDs())[0]["Formula"], Rows(sys.GetRfa_Tb_ParameterDefDs())[0]["Remark"] });
+            DataRow first = Rows(sys.GetRfa_Tb_ParameterDefDs())[0];
+            Assert.Equal(new object[] { DBNull.Value, DBNull.Value }, new[] { first["Formula"], first["Remark"] });
             Rfa_Tb_ParameterDefData data = new Rfa_Tb_ParameterDefSys().GetRfa_Tb_ParameterDefData();
             Assert.Equal((byte)3, data.StorageType);
             Assert.Equal(ids[0], data.ID);
@@ -256,7 +258,8 @@ namespace BRAVETIX.RfaStore.Biz.Tests
             Assert.Equal(ids.Cast<object>(), Column(sys.GetRfa_Tb_ParameterValueDs(), "ID"));
             Rfa_Tb_ParameterValueData data = new Rfa_Tb_ParameterValueSys().GetRfa_Tb_ParameterValueData();
             Assert.Equal("v0", data.StorageValue);
-            Assert.Equal(new[] { ids[0], Rows(sys.GetRfa_Tb_ParameterValueDs())[0]["ParamDefId"], Rows(sys.GetRfa_Tb_ParameterValueDs())[0]["FamilyTypeId"] }, new object[] { data.ID, data.ParamDefId, data.FamilyTypeId });
+            DataRow first = Rows(sys.GetRfa_Tb_ParameterValueDs())[0];
+            Assert.Equal(new[] { ids[0], first["ParamDefId"], first["FamilyTypeId"] }, new object[] { data.ID, data.ParamDefId, data.FamilyTypeId });
             Assert.Equal("v1", new Rfa_Tb_ParameterValueSys { Rfa_Tb_ParameterValueData = new Rfa_Tb_ParameterValueData { ID = ids[1] } }.GetRfa_Tb_ParameterValueData().StorageValue);
             sys.Rfa_Tb_ParameterValueData.StorageValue = "1200";
             Assert.True(sys.UpdateData());
