@@ -40,10 +40,10 @@ namespace BRAVETIX.RfaStore.Biz
             // querying per node.
             IList<Rfa_Tb_RootDirectory> rootCategory = _DataContext.Rfa_Tb_RootDirectory.ToList();
             IList<Rfa_Tb_TreeNode> categorys = _DataContext.Rfa_Tb_TreeNode.ToList();
-            foreach (var roo in rootCategory)
+            foreach (var rootDirectory in rootCategory)
             {
-                System.Windows.Forms.TreeNode treeRoot = new System.Windows.Forms.TreeNode(roo.RootName);
-                treeRoot.Name = "root" + roo.ID;
+                System.Windows.Forms.TreeNode treeRoot = new System.Windows.Forms.TreeNode(rootDirectory.RootName);
+                treeRoot.Name = "root" + rootDirectory.ID;
                 tvwNode.Nodes.Add(treeRoot);
                 LoadTreeNodeRecursively(treeRoot, categorys, order);
             }
@@ -71,10 +71,10 @@ namespace BRAVETIX.RfaStore.Biz
             // once per load.
             if (treeNode.Nodes.Count > 0) { return; }
 
-            string pchild = treeNode.Name.Substring(0, 4);
+            string prefix = treeNode.Name.Substring(0, 4);
             string childName = treeNode.Name.Substring(4);
            
-            switch (pchild)
+            switch (prefix)
             {
                 case "root":
                     {
@@ -82,7 +82,7 @@ namespace BRAVETIX.RfaStore.Biz
                         int cid = int.Parse(childName);
                         // Top-level categories have no ParentId and belong to the root through
                         // RootId.
-                        var childCatagorys = catagorys.Where(x => x.ParentId == null && x.RootId == (int)cid);                        
+                        var childCatagorys = catagorys.Where(x => x.ParentId == null && x.RootId == cid);                        
                         //是否有子节点排序
                         if (order == OrderByMode.ByName)
                         {
@@ -107,7 +107,7 @@ namespace BRAVETIX.RfaStore.Biz
                 case "node":
                     {
                         int cid = int.Parse(childName);
-                        var childCatagorys = catagorys.Where(x => x.ParentId == (int)cid);
+                        var childCatagorys = catagorys.Where(x => x.ParentId == cid);
 
                         if (order == OrderByMode.ByName)
                         {
@@ -144,9 +144,8 @@ namespace BRAVETIX.RfaStore.Biz
 
             // Only categories move. Root directories and the order between them are left as they
             // are.
-            string patian = selected.Name.Substring(0, 4);
-            if (patian != "node") { return; }
-            string child = tvwNode.SelectedNode.Name.Substring(4);
+            string prefix = selected.Name.Substring(0, 4);
+            if (prefix != "node") { return; }
 
             switch (char.ToUpper(e.KeyChar))
             {
@@ -200,15 +199,14 @@ namespace BRAVETIX.RfaStore.Biz
         /// <param name="tvwNode"></param>
         private void SetOrderIndex(System.Windows.Forms.TreeNode node1, System.Windows.Forms.TreeNode node2, System.Windows.Forms.TreeView tvwNode)
         {
-            string patian = node1.Name.Substring(0, 4);
-            if (patian != "node") { return; }
+            string prefix = node1.Name.Substring(0, 4);
+            if (prefix != "node") { return; }
 
-            patian = node2.Name.Substring(0, 4);
-            if (patian != "node") { return; }
+            prefix = node2.Name.Substring(0, 4);
+            if (prefix != "node") { return; }
 
             string child = node1.Name.Substring(4);
             string child1 = node2.Name.Substring(4);
-            string child2= tvwNode.SelectedNode.Name.Substring(4);
             
             int _Id1 = 0;
             int.TryParse(child, out _Id1);
@@ -274,9 +272,8 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public int CreateTreeNode(System.Windows.Forms.TreeNode treeNode, string strTreeNodePath, string strNodeName)
         {
-            // This holds the new category's Id, not its order, and stays -1 when the prefix is
-            // neither "root" nor "node".
-            int orderIndex = -1;
+            // The new category's Id; it stays -1 when the prefix is neither "root" nor "node".
+            int newId = -1;
             string treeNodeType = treeNode.Name.Substring(0, 4);
             string childIndex = treeNode.Name.Substring(4);
             
@@ -288,7 +285,7 @@ namespace BRAVETIX.RfaStore.Biz
             {
                 // A new category goes after the current largest OrderIndex. An empty table gives
                 // 1. Rows with a null OrderIndex are skipped by Max.
-                order = _DataContext.Rfa_Tb_TreeNode.Max(x => x.OrderIndex).Value; ;
+                order = _DataContext.Rfa_Tb_TreeNode.Max(x => x.OrderIndex).Value;
             }
             switch (treeNodeType)
             {
@@ -306,28 +303,28 @@ namespace BRAVETIX.RfaStore.Biz
                         tempTree.OrderIndex = order + 1;
                         _DataContext.AddToRfa_Tb_TreeNode(tempTree);
                         _DataContext.SaveChanges();
-                        orderIndex = tempTree.Id;
+                        newId = tempTree.Id;
                     }
                     break;
                 case "node":
                     {
                         int cid = 0;
                         int.TryParse(childIndex, out cid);
-                        Rfa_Tb_TreeNode tinp = _DataContext.Rfa_Tb_TreeNode.FirstOrDefault(x => x.Id == cid);
-                        tempTree.RootId = tinp.RootId;
-                        tempTree.ParentId = tinp.Id;
+                        Rfa_Tb_TreeNode parent = _DataContext.Rfa_Tb_TreeNode.FirstOrDefault(x => x.Id == cid);
+                        tempTree.RootId = parent.RootId;
+                        tempTree.ParentId = parent.Id;
                         // For a child, the path comes from the parent's stored RoadPath, not from
                         // strTreeNodePath.
-                        tempTree.RoadPath = tinp.RoadPath + "->" + strNodeName;
+                        tempTree.RoadPath = parent.RoadPath + "->" + strNodeName;
                         tempTree.OrderIndex = order + 1;
                         tempTree.Name= strNodeName;
                         _DataContext.AddToRfa_Tb_TreeNode(tempTree);
                         _DataContext.SaveChanges();
-                        orderIndex = tempTree.Id;
+                        newId = tempTree.Id;
                     }
                     break;
             }
-            return orderIndex;
+            return newId;
         }
 
 
@@ -339,11 +336,10 @@ namespace BRAVETIX.RfaStore.Biz
         {
             string child = treeNode.Name.Substring(4);
 
-            Rfa_Tb_TreeNode tempTree = new Rfa_Tb_TreeNode();
             int id = 0;
             int.TryParse(child, out id);
 
-            tempTree = _DataContext.Rfa_Tb_TreeNode.FirstOrDefault(x => x.Id == id);
+            Rfa_Tb_TreeNode tempTree = _DataContext.Rfa_Tb_TreeNode.FirstOrDefault(x => x.Id == id);
             string oldPath = tempTree.RoadPath;
             // FullPath uses the tree view's path separator, "\\" by default, and it is turned into
             // "->" to match stored RoadPath values. The node must have a parent.
@@ -367,8 +363,8 @@ namespace BRAVETIX.RfaStore.Biz
         {
             // Only components whose CategoryId is null, 2012, 2013 or 2014 are moved. Others stay
             // on beforeId.
-            List<Rfa_Tb_Family> perMissiongrp = _DataContext.Rfa_Tb_Family.Where(x=>x.CategoryId==null || x.CategoryId==_revit2012 || x.CategoryId==_revit2013 || x.CategoryId==_revit2014).Where(x => x.TreeNodeId == beforeId).ToList();
-            foreach (Rfa_Tb_Family item in perMissiongrp)
+            List<Rfa_Tb_Family> families = _DataContext.Rfa_Tb_Family.Where(x=>x.CategoryId==null || x.CategoryId==_revit2012 || x.CategoryId==_revit2013 || x.CategoryId==_revit2014).Where(x => x.TreeNodeId == beforeId).ToList();
+            foreach (Rfa_Tb_Family item in families)
             {
                 //同时检查是否包含同名族,增加(转移)         
                 Rfa_Tb_Family value = _DataContext.Rfa_Tb_Family.Where(x => x.TreeNodeId == afterId && x.CustomName == item.CustomName).FirstOrDefault();
@@ -411,8 +407,8 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public bool HasFamilyOnTreeNode(int treeId)
         {
-            List<Rfa_Tb_Family> perMissiongrp = _DataContext.Rfa_Tb_Family.Where(x => x.TreeNodeId == treeId ).ToList();           
-            if (perMissiongrp.Count > 0)
+            List<Rfa_Tb_Family> families = _DataContext.Rfa_Tb_Family.Where(x => x.TreeNodeId == treeId ).ToList();           
+            if (families.Count > 0)
             {
                 return true;
             }
@@ -424,8 +420,8 @@ namespace BRAVETIX.RfaStore.Biz
 
         public bool HasFamilyOnTreeNode(int treeId,string custName)
         {
-            List<Rfa_Tb_Family> perMissiongrp = _DataContext.Rfa_Tb_Family.Where(x => x.TreeNodeId == treeId && x.CustomName==custName).ToList();
-            if (perMissiongrp.Count > 0)
+            List<Rfa_Tb_Family> families = _DataContext.Rfa_Tb_Family.Where(x => x.TreeNodeId == treeId && x.CustomName==custName).ToList();
+            if (families.Count > 0)
             {
                 return true;
             }
@@ -476,8 +472,8 @@ namespace BRAVETIX.RfaStore.Biz
         {
             // The source is always the master library, and rows are added to this instance's
             // context.
-            BRAVETIX_RFASTORECONTEXT pyce = EFFactory.GetBRAVETIXRfaStoreContext();
-            List<Rfa_Tb_TreeNode> allTreeNodes = pyce.Rfa_Tb_TreeNode.ToList();
+            BRAVETIX_RFASTORECONTEXT mainContext = EFFactory.GetBRAVETIXRfaStoreContext();
+            List<Rfa_Tb_TreeNode> allTreeNodes = mainContext.Rfa_Tb_TreeNode.ToList();
             Dictionary<int, int> treeNodeMapperDic = new Dictionary<int, int>();
             foreach (Rfa_Tb_TreeNode item in allTreeNodes)
             {
@@ -499,7 +495,7 @@ namespace BRAVETIX.RfaStore.Biz
                 // Each row is saved on its own so its generated Id is known for the old-to-new id
                 // map.
                 _DataContext.SaveChanges();
-                treeNodeMapperDic.Add((int)item.Id,_tempTreeNode.Id);
+                treeNodeMapperDic.Add(item.Id,_tempTreeNode.Id);
             }
 
             // Only the rows copied above are remapped; the library's own rows keep their ParentId.
