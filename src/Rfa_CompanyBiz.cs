@@ -60,10 +60,8 @@ namespace BRAVETIX.RfaStore.Biz
             // An empty condition returns all companies.
             if (string.IsNullOrEmpty(_where)) _where = " 1=1 ";
 
-            List<Rfa_Tb_Company> _list = null;
             // Dynamic string predicate on an ObjectQuery, which needs System.Data.Entity.Core.Objects.
-            _list = this.DataContext.Rfa_Tb_Company.Where(_where).ToList<Rfa_Tb_Company>();
-            return _list;
+            return this.DataContext.Rfa_Tb_Company.Where(_where).ToList<Rfa_Tb_Company>();
         }
         #endregion 
 
@@ -74,16 +72,12 @@ namespace BRAVETIX.RfaStore.Biz
         /// </summary>
         public Rfa_Tb_Company GetCompanyInfo(int cid)
         {
-            Rfa_Tb_Company _info = null;
-            _info = this.DataContext.Rfa_Tb_Company.FirstOrDefault(c => c.Id == cid);
-            return _info;
+            return this.DataContext.Rfa_Tb_Company.FirstOrDefault(c => c.Id == cid);
         }
 
         public Rfa_Tb_Company GetCompanyInfoByName(string _name)
         {
-            Rfa_Tb_Company _info = null;
-            _info = this.DataContext.Rfa_Tb_Company.FirstOrDefault(c => c.CompanyName == _name);
-            return _info;
+            return this.DataContext.Rfa_Tb_Company.FirstOrDefault(c => c.CompanyName == _name);
         }
         #endregion 
 

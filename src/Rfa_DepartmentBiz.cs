@@ -57,9 +57,7 @@ namespace BRAVETIX.RfaStore.Biz
         public List<Rfa_Tb_Department> GetDepartmentList(string _where)
         {
             if (string.IsNullOrEmpty(_where)) _where = " 1=1 ";
-            List<Rfa_Tb_Department> list_datacontext = null;
-            list_datacontext = DataContext.Rfa_Tb_Department.Where(_where).ToList();
-            return list_datacontext;
+            return DataContext.Rfa_Tb_Department.Where(_where).ToList();
         }
 
         /// <summary>
@@ -69,19 +67,15 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public Rfa_Tb_Department GetDepartmentInfo(int cid)
         {
-            Rfa_Tb_Department entity = null;
             // First throws when no department has this Id, so callers must pass an existing key.
-            entity = DataContext.Rfa_Tb_Department.First(c => c.Id == cid);
-            return entity;
+            return DataContext.Rfa_Tb_Department.First(c => c.Id == cid);
         }
 
         public Rfa_Tb_Department GetDepartmentInfoByName(string _name)
         {
-            Rfa_Tb_Department entity = null;
             // Returns null when no department has this name. If several share the name, the first
             // row the query yields is returned.
-            entity = DataContext.Rfa_Tb_Department.FirstOrDefault(c => c.DepartmentName == _name);
-            return entity;
+            return DataContext.Rfa_Tb_Department.FirstOrDefault(c => c.DepartmentName == _name);
         }
 
         /// <summary>

@@ -27,8 +27,8 @@ namespace BRAVETIX.RfaStore.Biz
         public List<Rfa_Tb_Jurisdiction> GetJurisdictionListAll()
         {
             // Loads the entire table into memory.
-            var pjurRet = _dataContext.Rfa_Tb_Jurisdiction.ToList();
-            return pjurRet;
+            var jurisdictions = _dataContext.Rfa_Tb_Jurisdiction.ToList();
+            return jurisdictions;
 
         }
 
@@ -38,8 +38,8 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public Rfa_Tb_Jurisdiction GetJurisdictionById(int jurId)
         {
-            var pjurRet = _dataContext.Rfa_Tb_Jurisdiction.FirstOrDefault(x => x.Id == jurId);
-            return pjurRet;
+            var jurisdiction = _dataContext.Rfa_Tb_Jurisdiction.FirstOrDefault(x => x.Id == jurId);
+            return jurisdiction;
 
         }
 
@@ -47,8 +47,8 @@ namespace BRAVETIX.RfaStore.Biz
         {
             // Returns every permission except the given one, for example to offer choices that
             // exclude the record itself.
-            var pjurRet = _dataContext.Rfa_Tb_Jurisdiction.Where(x => x.Id != jurId).ToList();
-            return pjurRet;
+            var jurisdictions = _dataContext.Rfa_Tb_Jurisdiction.Where(x => x.Id != jurId).ToList();
+            return jurisdictions;
 
         }
 

@@ -206,8 +206,8 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns>角色實體類集</returns>
         public List<Rfa_Tb_Role> GetAllRoles()
         {
-            var roleAssiRet = _dataContext.Rfa_Tb_Role.ToList();
-            return roleAssiRet;
+            var roles = _dataContext.Rfa_Tb_Role.ToList();
+            return roles;
         }
 
 

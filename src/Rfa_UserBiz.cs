@@ -64,10 +64,7 @@ namespace BRAVETIX.RfaStore.Biz
         //除当前用户外得到所有用户信息
         public List<Rfa_Tb_User> GetAllUserInfo(string str_UserName)
         {
-            List<Rfa_Tb_User> result = null;
-            
-            result = this.DataContext.Rfa_Tb_User.Where(o => o.UserName != str_UserName).ToList();
-            return result;
+            return this.DataContext.Rfa_Tb_User.Where(o => o.UserName != str_UserName).ToList();
         }
 
         /// <summary>
@@ -75,11 +72,7 @@ namespace BRAVETIX.RfaStore.Biz
         /// </summary>
         public List<Rfa_Tb_User> GetUserListByUserType(int userType)
         {
-            List<Rfa_Tb_User> result = null;
-
-            result = this.DataContext.Rfa_Tb_User.Where(o => o.UserType == userType).ToList<Rfa_Tb_User>();
-
-            return result;
+            return this.DataContext.Rfa_Tb_User.Where(o => o.UserType == userType).ToList<Rfa_Tb_User>();
         }
 
         /// <summary>
@@ -106,9 +99,7 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public Rfa_Tb_User GetUserInfo(int userId)
         {
-            Rfa_Tb_User result = null;
-            result = this.DataContext.Rfa_Tb_User.First(o => o.Id == userId);
-            return result;
+            return this.DataContext.Rfa_Tb_User.First(o => o.Id == userId);
         }
 
         /// <summary>
@@ -118,9 +109,7 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public Rfa_Tb_User GetUserInfoByName(string _name)
         {
-            Rfa_Tb_User result = null;
-            result = this.DataContext.Rfa_Tb_User.FirstOrDefault(o => o.UserName == _name);
-            return result;
+            return this.DataContext.Rfa_Tb_User.FirstOrDefault(o => o.UserName == _name);
         }
 
         /// <summary>
@@ -130,9 +119,7 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public Rfa_Tb_User GetUserInfoByEmail(string email)
         {
-            Rfa_Tb_User result = null;
-            result = this.DataContext.Rfa_Tb_User.FirstOrDefault(o => o.Email == email);
-            return result;
+            return this.DataContext.Rfa_Tb_User.FirstOrDefault(o => o.Email == email);
         }
 
         //更新用户信息

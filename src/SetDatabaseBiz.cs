@@ -75,7 +75,7 @@ namespace BRAVETIX.RfaStore.Biz
             req.Method = "HEAD";
             try
             {
-                var resp = (req.GetResponse() as System.Net.HttpWebResponse);
+                var resp = req.GetResponse() as System.Net.HttpWebResponse;
                 // GetResponse throws for error statuses, so this check sees only success codes. Of
                 // those, only 200 counts; a 204, for example, leaves the result false.
                 if (resp.StatusCode == System.Net.HttpStatusCode.OK)
@@ -129,7 +129,6 @@ namespace BRAVETIX.RfaStore.Biz
                     SqlDataReader dr = cmd.ExecuteReader();
                     isExist = dr.HasRows;
                     dr.Close();
-                    cmd.Dispose();
                     cmd.Dispose();
                 }
             }
