@@ -70,17 +70,14 @@ namespace BRAVETIX.RfaStore.Biz
         /// </summary>
         public DataSet GetRfa_Tb_CompanyDs()
         {
-            DataSet ds = new DataSet();
             string strSql = "";
 
             // No WHERE clause, so every company row is returned, including rows whose DeleteFlag
             // is set.
             strSql = "SELECT Rfa_Tb_Company.Id,Rfa_Tb_Company.CompanyName,Rfa_Tb_Company.CompanyDb,Rfa_Tb_Company.DbAccount,Rfa_Tb_Company.DbPwd,Rfa_Tb_Company.ISLimited,Rfa_Tb_Company.MaxNumber,Rfa_Tb_Company.Status,Rfa_Tb_Company.DeleteFlag,Rfa_Tb_Company.Remark,Rfa_Tb_Company.CreateBy,Rfa_Tb_Company.CreateDate,Rfa_Tb_Company.UpdateBy,Rfa_Tb_Company.UpdateDate FROM [Rfa_Tb_Company]";
 
-            DataService ds1 = new DataService(AppConfiguration.ConnectionString);
-            ds=ds1.oDataSet(strSql);
-
-            return ds;
+            DataService ds = new DataService(AppConfiguration.ConnectionString);
+            return ds.oDataSet(strSql);
         }
 
         /// <summary>
@@ -99,7 +96,7 @@ namespace BRAVETIX.RfaStore.Biz
             }
 
             DataService ds = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet odrm = ds.oDataSet(strSql, keys))
+            using (DataSet dataSet = ds.oDataSet(strSql, keys))
             {
                 // An existing instance is reused and overwritten field by field, so any object the
                 // caller set here gets changed in place.
@@ -110,26 +107,26 @@ namespace BRAVETIX.RfaStore.Biz
 
                 // An object set beforehand selects the row of its Id. Without one, the first row
                 // is mapped; with no WHERE or ORDER BY, which row comes first is up to the database.
-                if (odrm.Tables[0].Rows.Count > 0)
+                if (dataSet.Tables[0].Rows.Count > 0)
                 {
                     // int.Parse throws on a DBNull column, because its ToString() gives an empty
                     // string; the string columns become empty strings instead.
-                    rfa_Tb_CompanyData.Id = int.Parse(odrm.Tables[0].Rows[0]["Id"].ToString());
-                    rfa_Tb_CompanyData.CompanyName = odrm.Tables[0].Rows[0]["CompanyName"].ToString();
-                    rfa_Tb_CompanyData.CompanyDb = odrm.Tables[0].Rows[0]["CompanyDb"].ToString();
-                    rfa_Tb_CompanyData.DbAccount = odrm.Tables[0].Rows[0]["DbAccount"].ToString();
-                    rfa_Tb_CompanyData.DbPwd = odrm.Tables[0].Rows[0]["DbPwd"].ToString();
-                    rfa_Tb_CompanyData.ISLimited = int.Parse(odrm.Tables[0].Rows[0]["ISLimited"].ToString());
-                    rfa_Tb_CompanyData.MaxNumber = int.Parse(odrm.Tables[0].Rows[0]["MaxNumber"].ToString());
-                    rfa_Tb_CompanyData.Status = int.Parse(odrm.Tables[0].Rows[0]["Status"].ToString());
-                    rfa_Tb_CompanyData.DeleteFlag = int.Parse(odrm.Tables[0].Rows[0]["DeleteFlag"].ToString());
-                    rfa_Tb_CompanyData.Remark = odrm.Tables[0].Rows[0]["Remark"].ToString();
-                    rfa_Tb_CompanyData.CreateBy = odrm.Tables[0].Rows[0]["CreateBy"].ToString();
+                    rfa_Tb_CompanyData.Id = int.Parse(dataSet.Tables[0].Rows[0]["Id"].ToString());
+                    rfa_Tb_CompanyData.CompanyName = dataSet.Tables[0].Rows[0]["CompanyName"].ToString();
+                    rfa_Tb_CompanyData.CompanyDb = dataSet.Tables[0].Rows[0]["CompanyDb"].ToString();
+                    rfa_Tb_CompanyData.DbAccount = dataSet.Tables[0].Rows[0]["DbAccount"].ToString();
+                    rfa_Tb_CompanyData.DbPwd = dataSet.Tables[0].Rows[0]["DbPwd"].ToString();
+                    rfa_Tb_CompanyData.ISLimited = int.Parse(dataSet.Tables[0].Rows[0]["ISLimited"].ToString());
+                    rfa_Tb_CompanyData.MaxNumber = int.Parse(dataSet.Tables[0].Rows[0]["MaxNumber"].ToString());
+                    rfa_Tb_CompanyData.Status = int.Parse(dataSet.Tables[0].Rows[0]["Status"].ToString());
+                    rfa_Tb_CompanyData.DeleteFlag = int.Parse(dataSet.Tables[0].Rows[0]["DeleteFlag"].ToString());
+                    rfa_Tb_CompanyData.Remark = dataSet.Tables[0].Rows[0]["Remark"].ToString();
+                    rfa_Tb_CompanyData.CreateBy = dataSet.Tables[0].Rows[0]["CreateBy"].ToString();
                     // Dates come back as strings in the current culture's format, and the same
                     // strings are later passed to DateTime parameters.
-                    rfa_Tb_CompanyData.CreateDate = odrm.Tables[0].Rows[0]["CreateDate"].ToString();
-                    rfa_Tb_CompanyData.UpdateBy = odrm.Tables[0].Rows[0]["UpdateBy"].ToString();
-                    rfa_Tb_CompanyData.UpdateDate = odrm.Tables[0].Rows[0]["UpdateDate"].ToString();
+                    rfa_Tb_CompanyData.CreateDate = dataSet.Tables[0].Rows[0]["CreateDate"].ToString();
+                    rfa_Tb_CompanyData.UpdateBy = dataSet.Tables[0].Rows[0]["UpdateBy"].ToString();
+                    rfa_Tb_CompanyData.UpdateDate = dataSet.Tables[0].Rows[0]["UpdateDate"].ToString();
                 }
                 else
                 {

@@ -72,14 +72,11 @@ namespace BRAVETIX.RfaStore.Biz
         /// </summary>
         public System.Data.DataSet GetRfa_Tb_DepartmentDs()
         {
-            DataSet ds = new DataSet();
-
             string sql = "";
             sql = "SELECT Rfa_Tb_Department.Id,Rfa_Tb_Department.DepartmentName,Rfa_Tb_Department.DepartmentValue,Rfa_Tb_Department.Remark,Rfa_Tb_Department.DeleteFlag,Rfa_Tb_Department.CompanyId,Rfa_Tb_Department.CreateBy,Rfa_Tb_Department.CreateDate,Rfa_Tb_Department.UpdateBy,Rfa_Tb_Department.UpdateDate FROM [Rfa_Tb_Department]";
 
-            DataService ds1 = new DataService(AppConfiguration.ConnectionString);
-            ds = ds1.oDataSet(sql);
-            return ds;
+            DataService ds = new DataService(AppConfiguration.ConnectionString);
+            return ds.oDataSet(sql);
         }
 
         /// <summary>
@@ -99,24 +96,24 @@ namespace BRAVETIX.RfaStore.Biz
             }
 
             DataService ds = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet reader = ds.oDataSet(sql, keys))
+            using (DataSet dataSet = ds.oDataSet(sql, keys))
             {
                 if (rfa_Tb_DepartmentData == null)
                 {
                     rfa_Tb_DepartmentData = new Rfa_Tb_DepartmentData();
                 }
-                if (reader.Tables[0].Rows.Count > 0)
+                if (dataSet.Tables[0].Rows.Count > 0)
                 {
-                    rfa_Tb_DepartmentData.Id = int.Parse(reader.Tables[0].Rows[0]["Id"].ToString());
-                    rfa_Tb_DepartmentData.DepartmentName = reader.Tables[0].Rows[0]["DepartmentName"].ToString();
-                    rfa_Tb_DepartmentData.DepartmentValue = reader.Tables[0].Rows[0]["DepartmentValue"].ToString();
-                    rfa_Tb_DepartmentData.Remark = reader.Tables[0].Rows[0]["Remark"].ToString();
-                    rfa_Tb_DepartmentData.DeleteFlag = int.Parse(reader.Tables[0].Rows[0]["DeleteFlag"].ToString());
-                    rfa_Tb_DepartmentData.CompanyId = int.Parse(reader.Tables[0].Rows[0]["CompanyId"].ToString());
-                    rfa_Tb_DepartmentData.CreateBy = reader.Tables[0].Rows[0]["CreateBy"].ToString();
-                    rfa_Tb_DepartmentData.CreateDate = reader.Tables[0].Rows[0]["CreateDate"].ToString();
-                    rfa_Tb_DepartmentData.UpdateBy = reader.Tables[0].Rows[0]["UpdateBy"].ToString();
-                    rfa_Tb_DepartmentData.UpdateDate = reader.Tables[0].Rows[0]["UpdateDate"].ToString();
+                    rfa_Tb_DepartmentData.Id = int.Parse(dataSet.Tables[0].Rows[0]["Id"].ToString());
+                    rfa_Tb_DepartmentData.DepartmentName = dataSet.Tables[0].Rows[0]["DepartmentName"].ToString();
+                    rfa_Tb_DepartmentData.DepartmentValue = dataSet.Tables[0].Rows[0]["DepartmentValue"].ToString();
+                    rfa_Tb_DepartmentData.Remark = dataSet.Tables[0].Rows[0]["Remark"].ToString();
+                    rfa_Tb_DepartmentData.DeleteFlag = int.Parse(dataSet.Tables[0].Rows[0]["DeleteFlag"].ToString());
+                    rfa_Tb_DepartmentData.CompanyId = int.Parse(dataSet.Tables[0].Rows[0]["CompanyId"].ToString());
+                    rfa_Tb_DepartmentData.CreateBy = dataSet.Tables[0].Rows[0]["CreateBy"].ToString();
+                    rfa_Tb_DepartmentData.CreateDate = dataSet.Tables[0].Rows[0]["CreateDate"].ToString();
+                    rfa_Tb_DepartmentData.UpdateBy = dataSet.Tables[0].Rows[0]["UpdateBy"].ToString();
+                    rfa_Tb_DepartmentData.UpdateDate = dataSet.Tables[0].Rows[0]["UpdateDate"].ToString();
                 }
                 else
                 {

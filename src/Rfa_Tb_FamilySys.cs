@@ -53,12 +53,10 @@ public class Rfa_Tb_FamilySys
 	/// </summary>
 	public DataSet GetRfa_Tb_FamilyDs()
 	{
-		DataSet dataSetResult = new DataSet();
 		string strQuery = "";
 		strQuery = "SELECT " + "Rfa_Tb_Family.ID," + "Rfa_Tb_Family.FamilyName," + "Rfa_Tb_Family.FileName," + "Rfa_Tb_Family.FamilyFile," + "Rfa_Tb_Family.UniqueId," + "Rfa_Tb_Family.Pic3d," + "Rfa_Tb_Family.Pic2d," + "Rfa_Tb_Family.Pic2dv," + "Rfa_Tb_Family.CanAddFamType," + "Rfa_Tb_Family.CustomName," + "Rfa_Tb_Family.Manufacturer," + "Rfa_Tb_Family.Voltage," + "Rfa_Tb_Family.CategoryName," + "Rfa_Tb_Family.CategoryId," + "Rfa_Tb_Family.DeleteFlag," + "Rfa_Tb_Family.TreeNodeId," + "Rfa_Tb_Family.Remark," + "Rfa_Tb_Family.CreateBy," + "Rfa_Tb_Family.CreateDate," + "Rfa_Tb_Family.UpdateBy," + "Rfa_Tb_Family.UpdateDate " + "FROM [Rfa_Tb_Family]";
 		DataService ds = new DataService(AppConfiguration.ConnectionString);
-		dataSetResult = ds.oDataSet(strQuery);
-		return dataSetResult;
+		return ds.oDataSet(strQuery);
 	}
 
 	/// <summary>

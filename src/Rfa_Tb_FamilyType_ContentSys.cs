@@ -60,12 +60,10 @@ namespace BRAVETIX.RfaStore.Biz
 
 		public DataSet GetRfa_Tb_FamilyType_ContentDs()
 		{
-			DataSet ds = new DataSet();
 			string sql = "";
 			sql = "SELECT Rfa_Tb_FamilyType_Content.Id,Rfa_Tb_FamilyType_Content.FamilyId,Rfa_Tb_FamilyType_Content.FamilyTypeId,Rfa_Tb_FamilyType_Content.Pic2d,Rfa_Tb_FamilyType_Content.Pic3d,Rfa_Tb_FamilyType_Content.Pic2dv,Rfa_Tb_FamilyType_Content.Remark,Rfa_Tb_FamilyType_Content.CreateBy,Rfa_Tb_FamilyType_Content.CreateDate,Rfa_Tb_FamilyType_Content.UpdateBy,Rfa_Tb_FamilyType_Content.UpdateDate FROM [Rfa_Tb_FamilyType_Content]";
-			DataService ds2=new DataService(AppConfiguration.ConnectionString);
-			ds=ds2.oDataSet(sql);
-			return ds;
+			DataService ds=new DataService(AppConfiguration.ConnectionString);
+			return ds.oDataSet(sql);
 		}
 
 		/// <summary>

@@ -60,12 +60,10 @@ namespace BRAVETIX.RfaStore.Biz
 
 		public DataSet GetRfa_Tb_FamilyTypesDs()
 		{
-			DataSet ds = new DataSet();
 			string sql = "";
 			sql = "SELECT Rfa_Tb_FamilyTypes.ID,Rfa_Tb_FamilyTypes.Name,Rfa_Tb_FamilyTypes.Material,Rfa_Tb_FamilyTypes.Discretion,Rfa_Tb_FamilyTypes.Attributes,Rfa_Tb_FamilyTypes.TypeCode,Rfa_Tb_FamilyTypes.Picture3d,Rfa_Tb_FamilyTypes.Picture2d,Rfa_Tb_FamilyTypes.Picture2dv,Rfa_Tb_FamilyTypes.FamilyId,Rfa_Tb_FamilyTypes.Remark,Rfa_Tb_FamilyTypes.DeleteFlag,Rfa_Tb_FamilyTypes.CreateBy,Rfa_Tb_FamilyTypes.CreateDate,Rfa_Tb_FamilyTypes.UpdateBy,Rfa_Tb_FamilyTypes.UpdateDate FROM [Rfa_Tb_FamilyTypes]";
-			DataService ds2=new DataService(AppConfiguration.ConnectionString);
-			ds=ds2.oDataSet(sql);
-			return ds;
+			DataService ds=new DataService(AppConfiguration.ConnectionString);
+			return ds.oDataSet(sql);
 		}
 
 		/// <summary>

@@ -64,13 +64,11 @@ namespace BRAVETIX.RfaStore.Biz
         /// </summary>
         public DataSet GetRfa_Tb_Family_ContentDs()
         {
-            DataSet ds = new DataSet();
             string strSQL = "";
             strSQL = "SELECT Rfa_Tb_Family_Content.Id,Rfa_Tb_Family_Content.FamilyId,Rfa_Tb_Family_Content.FileContent,Rfa_Tb_Family_Content.Pic2d,Rfa_Tb_Family_Content.Pic3d,Rfa_Tb_Family_Content.Pic2dv FROM [Rfa_Tb_Family_Content]";
 
             DataService dataService = new DataService(AppConfiguration.ConnectionString);
-            ds = dataService.oDataSet(strSQL);
-            return ds;
+            return dataService.oDataSet(strSQL);
 
         }
 

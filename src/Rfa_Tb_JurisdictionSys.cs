@@ -61,7 +61,6 @@ namespace BRAVETIX.RfaStore.Biz
 		/// <returns>DataSet</returns>
 		public DataSet GetRfa_Tb_JurisdictionDs()
 		{
-			DataSet ds=new DataSet();
 			string SQLString="";
 			// No WHERE clause, so every row of the table is returned.
 			SQLString="SELECT " 
@@ -76,8 +75,7 @@ namespace BRAVETIX.RfaStore.Biz
 				+"Rfa_Tb_Jurisdiction.UpdateDate "
 				+"FROM [Rfa_Tb_Jurisdiction]";
 			DataService dataservice=new DataService(AppConfiguration.ConnectionString);
-			ds=dataservice.oDataSet(SQLString);
-			return ds;
+			return dataservice.oDataSet(SQLString);
 		}
 		/// <summary>
 		/// 根据实体对象获得Rfa_Tb_Jurisdiction

@@ -64,13 +64,11 @@ namespace BRAVETIX.RfaStore.Biz
         /// </summary>
         public DataSet GetRfa_Tb_ParameterDefDs()
         {
-            DataSet ds = new DataSet();
             string strSQL = "";
             strSQL = "SELECT Rfa_Tb_ParameterDef.ID,Rfa_Tb_ParameterDef.FamilyId,Rfa_Tb_ParameterDef.Name,Rfa_Tb_ParameterDef.StorageType,Rfa_Tb_ParameterDef.Formula,Rfa_Tb_ParameterDef.ParameterType,Rfa_Tb_ParameterDef.Remark,Rfa_Tb_ParameterDef.DeleteFlag,Rfa_Tb_ParameterDef.CreateBy,Rfa_Tb_ParameterDef.CreateDate,Rfa_Tb_ParameterDef.UpdateBy,Rfa_Tb_ParameterDef.UpdateDate FROM [Rfa_Tb_ParameterDef]";
 
             DataService dataService = new DataService(AppConfiguration.ConnectionString);
-            ds = dataService.oDataSet(strSQL);
-            return ds;
+            return dataService.oDataSet(strSQL);
 
         }
 

@@ -60,7 +60,6 @@ namespace BRAVETIX.RfaStore.Biz
 		/// <returns>DataSet</returns>
 		public DataSet GetRfa_Tb_ParameterValueDs()
 		{
-			DataSet ds=new DataSet();
 			string SQLString="";
 			// No WHERE clause, so every row of the table is returned.
 			SQLString="SELECT " 
@@ -77,8 +76,7 @@ namespace BRAVETIX.RfaStore.Biz
 				+"Rfa_Tb_ParameterValue.UpdateDate "
 				+"FROM [Rfa_Tb_ParameterValue]";
 			DataService dataservice=new DataService(AppConfiguration.ConnectionString);
-			ds=dataservice.oDataSet(SQLString);
-			return ds;
+			return dataservice.oDataSet(SQLString);
 		}
 		/// <summary>
 		/// 根据实体对象获得Rfa_Tb_ParameterValue

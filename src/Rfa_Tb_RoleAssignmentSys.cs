@@ -59,8 +59,6 @@ namespace BRAVETIX.RfaStore.Biz
         /// <returns></returns>
         public DataSet GetRfa_Tb_RoleAssignmentDs()
         {
-            // The empty DataSet is replaced by what oDataSet returns and is never used itself.
-            DataSet ds = new DataSet();
             string strSql = "";
 			
 
@@ -68,9 +66,7 @@ namespace BRAVETIX.RfaStore.Biz
 
 
             DataService cds = new DataService(AppConfiguration.ConnectionString);
-            ds = cds.oDataSet(strSql);
-
-            return ds;
+            return cds.oDataSet(strSql);
         }
         /// <summary>
         /// 根据条件取得Rfa_Tb_RoleAssignment信息
@@ -93,7 +89,7 @@ namespace BRAVETIX.RfaStore.Biz
 
           
             DataService cds = new DataService(AppConfiguration.ConnectionString);
-            using (DataSet dsUser = cds.oDataSet(strSql, keys))
+            using (DataSet dataSet = cds.oDataSet(strSql, keys))
                 {
                 // An object set through the property beforehand is filled in place instead of a
                 // new one being created.
@@ -101,19 +97,19 @@ namespace BRAVETIX.RfaStore.Biz
                 {
                     rfa_Tb_RoleAssignmentData = new Rfa_Tb_RoleAssignmentData();
                 }
-                if (dsUser.Tables[0].Rows.Count > 0)
+                if (dataSet.Tables[0].Rows.Count > 0)
                 {
                     // Id, UserId, RoleId and DeleteFlag are parsed from text, so a NULL in any of
                     // them becomes "" and int.Parse throws. The text columns turn NULL into "".
-                    rfa_Tb_RoleAssignmentData.Id = int.Parse(dsUser.Tables[0].Rows[0]["Id"].ToString());
-                    rfa_Tb_RoleAssignmentData.UserId = int.Parse(dsUser.Tables[0].Rows[0]["UserId"].ToString());
-                    rfa_Tb_RoleAssignmentData.RoleId = int.Parse(dsUser.Tables[0].Rows[0]["RoleId"].ToString());
-                    rfa_Tb_RoleAssignmentData.Remark = dsUser.Tables[0].Rows[0]["Remark"].ToString();
-                    rfa_Tb_RoleAssignmentData.DeleteFlag = int.Parse(dsUser.Tables[0].Rows[0]["DeleteFlag"].ToString());
-                    rfa_Tb_RoleAssignmentData.CreateBy = dsUser.Tables[0].Rows[0]["CreateBy"].ToString();
-                    rfa_Tb_RoleAssignmentData.CreateDate = dsUser.Tables[0].Rows[0]["CreateDate"].ToString();
-                    rfa_Tb_RoleAssignmentData.UpdateBy = dsUser.Tables[0].Rows[0]["UpdateBy"].ToString();
-                    rfa_Tb_RoleAssignmentData.UpdateDate = dsUser.Tables[0].Rows[0]["UpdateDate"].ToString();
+                    rfa_Tb_RoleAssignmentData.Id = int.Parse(dataSet.Tables[0].Rows[0]["Id"].ToString());
+                    rfa_Tb_RoleAssignmentData.UserId = int.Parse(dataSet.Tables[0].Rows[0]["UserId"].ToString());
+                    rfa_Tb_RoleAssignmentData.RoleId = int.Parse(dataSet.Tables[0].Rows[0]["RoleId"].ToString());
+                    rfa_Tb_RoleAssignmentData.Remark = dataSet.Tables[0].Rows[0]["Remark"].ToString();
+                    rfa_Tb_RoleAssignmentData.DeleteFlag = int.Parse(dataSet.Tables[0].Rows[0]["DeleteFlag"].ToString());
+                    rfa_Tb_RoleAssignmentData.CreateBy = dataSet.Tables[0].Rows[0]["CreateBy"].ToString();
+                    rfa_Tb_RoleAssignmentData.CreateDate = dataSet.Tables[0].Rows[0]["CreateDate"].ToString();
+                    rfa_Tb_RoleAssignmentData.UpdateBy = dataSet.Tables[0].Rows[0]["UpdateBy"].ToString();
+                    rfa_Tb_RoleAssignmentData.UpdateDate = dataSet.Tables[0].Rows[0]["UpdateDate"].ToString();
                 }
                 else
                 {

@@ -78,12 +78,10 @@ namespace BRAVETIX.RfaStore.Biz
 		/// </summary>
 		public DataSet GetRfa_Tb_RootDirectoryDs()
 		{
-			DataSet ds = new DataSet();
 			string sql = "";
 			sql = "SELECT Rfa_Tb_RootDirectory.ID,Rfa_Tb_RootDirectory.RootName,Rfa_Tb_RootDirectory.DeleteFlag,Rfa_Tb_RootDirectory.Remark,Rfa_Tb_RootDirectory.CreateBy,Rfa_Tb_RootDirectory.CreateDate,Rfa_Tb_RootDirectory.UpdateBy,Rfa_Tb_RootDirectory.UpdateDate FROM [Rfa_Tb_RootDirectory]";
-			DataService ds1 = new DataService(AppConfiguration.ConnectionString);
-			ds = ds1.oDataSet(sql);
-			return ds;
+			DataService ds = new DataService(AppConfiguration.ConnectionString);
+			return ds.oDataSet(sql);
 		}
 
 		/// <summary>

@@ -61,12 +61,10 @@ public class Rfa_Tb_TreeNodeSys
 	/// </summary>
 	public DataSet GetRfa_Tb_TreeNodeDs()
 	{
-		DataSet dataSetResult = new DataSet();
 		string strQuery = "";
 		strQuery = "SELECT " + "Rfa_Tb_TreeNode.Id," + "Rfa_Tb_TreeNode.RootId," + "Rfa_Tb_TreeNode.Name," + "Rfa_Tb_TreeNode.ParentId," + "Rfa_Tb_TreeNode.RoadPath," + "Rfa_Tb_TreeNode.OrderIndex," + "Rfa_Tb_TreeNode.DeleteFlag," + "Rfa_Tb_TreeNode.Remark," + "Rfa_Tb_TreeNode.CreateBy," + "Rfa_Tb_TreeNode.CreateDate," + "Rfa_Tb_TreeNode.UpdateBy," + "Rfa_Tb_TreeNode.UpdateDate " + "FROM [Rfa_Tb_TreeNode]";
 		DataService ds = new DataService(AppConfiguration.ConnectionString);
-		dataSetResult = ds.oDataSet(strQuery);
-		return dataSetResult;
+		return ds.oDataSet(strQuery);
 	}
 
 	/// <summary>

@@ -49,7 +49,6 @@ namespace BRAVETIX.RfaStore.Biz
 
         public DataSet GetRfa_Tb_UserDs()
         {
-            DataSet ds = new DataSet();
             string strsql = "";
 
             #region SQL
@@ -76,9 +75,8 @@ namespace BRAVETIX.RfaStore.Biz
             strsql += " FROM [Rfa_Tb_User]";
             #endregion
 
-            DataService ds1 = new DataService(AppConfiguration.ConnectionString);
-            ds = ds1.oDataSet(strsql);
-            return ds;
+            DataService ds = new DataService(AppConfiguration.ConnectionString);
+            return ds.oDataSet(strsql);
         }
 
         public Rfa_Tb_UserData GetRfa_Tb_UserData()
