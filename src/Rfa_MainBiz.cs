@@ -620,9 +620,9 @@ namespace BRAVETIX.RfaStore.Biz
             // and type-content lists must be non-null or the loop throws before anything is saved.
             if (lstSplits != null)
             {
-                foreach (Rfa_Tb_Family_SplitFileContent famContent in lstSplits)
+                foreach (Rfa_Tb_Family_SplitFileContent splitFile in lstSplits)
                 {
-                    this._dataContext.DeleteObject(famContent);
+                    this._dataContext.DeleteObject(splitFile);
                 }
             }
 
@@ -677,15 +677,15 @@ namespace BRAVETIX.RfaStore.Biz
             }
 
             if (lstSplits != null){
-                foreach (Rfa_Tb_Family_SplitFileContent famContent in lstSplits)
+                foreach (Rfa_Tb_Family_SplitFileContent splitFile in lstSplits)
                 {
-                    this._dataContext.DeleteObject(famContent);
+                    this._dataContext.DeleteObject(splitFile);
                 }  
             }
 
-            foreach (Rfa_Tb_Family famC in tb_family)
+            foreach (Rfa_Tb_Family family in tb_family)
             {
-                this._dataContext.DeleteObject(famC);
+                this._dataContext.DeleteObject(family);
             }
             
 

@@ -88,14 +88,14 @@ namespace BRAVETIX.RfaStore.Biz
         }
 
 
-        public void DeleteRole(Rfa_Tb_Role ra)
+        public void DeleteRole(Rfa_Tb_Role role)
         {
 
             try
             {
                 // Deletes a role despite the class being about assignments; any database failure,
                 // such as existing references, goes on to the caller.
-                this._dataContext.DeleteObject(ra);
+                this._dataContext.DeleteObject(role);
                 _dataContext.SaveChanges();
             }
             catch//產生異常代表數據庫出現問題

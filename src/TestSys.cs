@@ -39,11 +39,11 @@ namespace BRAVETIX.RfaStore.Biz
         {
             return DataContext.Rfa_Tb_User.FirstOrDefault(o => o.Status == _Status);
         }
-        public void InsertTest(RFASTORE.EF.Rfa_Tb_User rr)
+        public void InsertTest(RFASTORE.EF.Rfa_Tb_User user)
         {
             // AddToRfa_Tb_User queues the insert and SaveChanges writes it; if saving fails, the
             // insert is dropped from the shared context and the exception is thrown.
-            DataContext.AddToRfa_Tb_User(rr);
+            DataContext.AddToRfa_Tb_User(user);
             DataContext.SaveChanges();
         }
     }
