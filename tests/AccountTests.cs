@@ -31,7 +31,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         }
 
         [Fact]
-        public void UserJobs()
+        public void AddFindUpdateAndDeleteUsers()
         {
             AddUsers(User(1, "zhang", 10, 100, 0), User(2, "li", 10, 101, 1), User(3, "wang", 11, 101, 2));
             Rfa_UserBiz biz = new Rfa_UserBiz();
@@ -93,7 +93,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         }
 
         [Fact]
-        public void RoleJobs()
+        public void AddFindUpdateAndDeleteRoles()
         {
             Rfa_RoleBiz biz = new Rfa_RoleBiz();
             biz.AddNewRole(new Rfa_Tb_Role { RoleName = "Admin", JurisdictionId = 1 });
@@ -118,7 +118,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         }
 
         [Fact]
-        public void JurisdictionJobs()
+        public void AddFindUpdateAndDeleteJurisdictions()
         {
             Rfa_JurisdictionBiz biz = new Rfa_JurisdictionBiz();
             biz.AddNewJurisdiction(new Rfa_Tb_Jurisdiction { JurisdictionName = "Read" });
@@ -141,7 +141,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         }
 
         [Fact]
-        public void RoleAssignmentJobs()
+        public void AddFindUpdateAndDeleteRoleAssignments()
         {
             AddUsers(User(1, "zhang", 10, 100, 0), User(2, "li", 10, 101, 1), User(3, "wang", 10, 101, 2));
             new Rfa_RoleBiz().AddNewRole(new Rfa_Tb_Role { RoleName = "Admin", JurisdictionId = 1 });
@@ -233,7 +233,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         }
 
         [Fact]
-        public void DepartmentJobs()
+        public void AddFindUpdateAndDeleteDepartments()
         {
             Rfa_DepartmentBiz biz = new Rfa_DepartmentBiz();
             biz.AddDepartmentInfo(new Rfa_Tb_Department { DepartmentName = "Design", DepartmentValue = "d", CompanyId = 4, UpdateBy = "creator" });
@@ -262,7 +262,7 @@ namespace BRAVETIX.RfaStore.Biz.Tests
         }
 
         [Fact]
-        public void CompanyJobs()
+        public void AddFindUpdateAndDeleteCompanies()
         {
             Rfa_CompanyBiz biz = new Rfa_CompanyBiz();
             biz.AddCompanyInfo(new Rfa_Tb_Company { CompanyName = "Acme", CompanyDb = "AcmeDb", MaxNumber = 5, CreateBy = "creator" });
