@@ -475,6 +475,7 @@ namespace BRAVETIX.RfaStore.Biz
             BRAVETIX_RFASTORECONTEXT mainContext = EFFactory.GetBRAVETIXRfaStoreContext();
             List<Rfa_Tb_TreeNode> allTreeNodes = mainContext.Rfa_Tb_TreeNode.ToList();
             Dictionary<int, int> treeNodeMapperDic = new Dictionary<int, int>();
+            List<Rfa_Tb_TreeNode> copiedTreeNodes = new List<Rfa_Tb_TreeNode>();
             foreach (Rfa_Tb_TreeNode item in allTreeNodes)
             {
                 Rfa_Tb_TreeNode _tempTreeNode = new Rfa_Tb_TreeNode();
@@ -496,11 +497,11 @@ namespace BRAVETIX.RfaStore.Biz
                 // map.
                 _DataContext.SaveChanges();
                 treeNodeMapperDic.Add(item.Id,_tempTreeNode.Id);
+                copiedTreeNodes.Add(_tempTreeNode);
             }
 
             // Only the rows copied above are remapped; the library's own rows keep their ParentId.
-            List<Rfa_Tb_TreeNode> allidtrees = _DataContext.Rfa_Tb_TreeNode.ToList().Where(x => treeNodeMapperDic.ContainsValue(x.Id)).ToList();
-            foreach (Rfa_Tb_TreeNode item in allidtrees)
+            foreach (Rfa_Tb_TreeNode item in copiedTreeNodes)
             {
                 if (item.ParentId != null)
                 {
